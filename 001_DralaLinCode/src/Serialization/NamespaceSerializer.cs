@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+
+using System.Xml.Serialization;
+using System.Xml;
+
+namespace DralaLin.Code.Serialization{
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Class/*'/>
+	public class NamespaceSerializer {
+		/// <summary>
+		/// One serializer is built per instance and reused for every call on it.
+		/// </summary>
+		private XmlSerializer	s	=	null;
+		private Type			type=	null;
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Constructor/*'/>
+		public NamespaceSerializer() {
+			type	=	typeof(Namespace);
+			s		=	new XmlSerializer(type);
+		}
+	
+		// Convert from Xml to Object
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Deserialize/*'/>
+		public Namespace Deserialize( string xml) {
+			TextReader reader	=	new StringReader( xml);
+			return Deserialize( reader);
+		}
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Deserialize/*'/>
+		public Namespace Deserialize( XmlDocument doc) {
+			TextReader reader	= new StringReader( doc.OuterXml);
+			return Deserialize( reader);
+		}
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Deserialize/*'/>
+		public Namespace Deserialize( TextReader reader) {
+			// The reader is closed even when the caller passed it in; if deserializing throws, it
+			// is left open.
+			Namespace c	=	(Namespace) s.Deserialize(reader);
+			reader.Close();
+			return c	;
+		}
+
+		
+		// Convert from Object to Xml
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Serialize/*'/>
+		public XmlDocument Serialize( Namespace ns) {
+			string xml			=	StringSerialize(ns);
+
+			XmlDocument doc		=	new XmlDocument();
+			// Whitespace is kept so that the text written back matches the serializer's own
+			// layout.
+			doc.PreserveWhitespace = true;
+			doc.LoadXml(xml);
+			// Clean drops the leading XML declaration and strips the xsd and xsi namespace
+			// declarations from the root.
+			doc					=	Clean(doc);
+			// Reloading from the trimmed outer XML removes whitespace left in front of the root
+			// once the declaration is gone.
+			doc.LoadXml(doc.OuterXml.Trim());
+			return doc;
+		}
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Serialize/*'/>
+		private string StringSerialize( Namespace ns) {
+			TextWriter writer		=	WriterSerialize(ns);
+			string xmlstring		=	writer.ToString();
+			writer.Close();
+			// Trim strips leading whitespace so the declaration is the document's first child when
+			// it is loaded.
+			return xmlstring.Trim();
+		}
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/Serialize/*'/>
+		private TextWriter WriterSerialize( Namespace ns) {
+			TextWriter thewriter		=	new StringWriter();
+			s.Serialize(thewriter, ns);
+			thewriter.Flush();
+			return thewriter;
+		}
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/RemoveHeader/*'/>
+		private XmlDocument Clean( XmlDocument doc) {
+			// ? Remove document header.
+			doc.RemoveChild(doc.FirstChild);
+
+			// Remove any attributes added during the serialization before returning.
+			XmlNode first	=	doc.FirstChild;
+			// The root is the first element child; comments or whitespace before it are skipped.
+			foreach (XmlNode node in doc.ChildNodes) {
+				if (node.NodeType == XmlNodeType.Element) {
+					first = node;
+					break;
+				}
+			}
+			// Only the two schema-namespace declarations are removed; other root attributes stay.
+			if (first.Attributes != null) {
+				XmlAttribute rm_attr = null;
+				// Remove xsd 
+				rm_attr	=	first.Attributes["xmlns:xsd"];
+				if (rm_attr != null) {first.Attributes.Remove(rm_attr);}
+
+				// Remove xsi 
+				rm_attr	=	first.Attributes["xmlns:xsi"];
+				if (rm_attr != null) {first.Attributes.Remove(rm_attr);}
+			}
+
+			return doc;
+		}
+
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/ReadFile/*'/>
+		public static Namespace ReadFile( string file) {
+			NamespaceSerializer cs	=	new NamespaceSerializer();
+			
+			try {
+				string xml			=	string.Empty;
+				using (StreamReader r = new StreamReader(file)) {
+					xml = r.ReadToEnd();
+					r.Close();
+				}
+				// Any failure, such as a missing file, bad XML or a wrong root element, is
+				// swallowed here.
+				return cs.Deserialize(xml);
+			} catch {}
+			
+			// On failure a new empty Namespace is returned, indistinguishable from an empty saved
+			// one.
+			return new Namespace();
+
+		}
+
+/// <include file='Serialization.Doc.xml' path='DralaLin/NamespaceSerializer/WriteFile/*'/>
+		public static bool WriteFile( string file, Namespace config) {
+			bool success		=	false;
+			NamespaceSerializer cs	=	new NamespaceSerializer();
+
+			try {
+				// Serializing before opening the file means a failed serialize leaves an existing
+				// file untouched.
+				string xml		=	cs.Serialize(config).OuterXml;
+				// An existing file is overwritten, and the text is written without an XML
+				// declaration.
+				using (StreamWriter w = new StreamWriter(file, false)) {
+					w.Write(xml);
+					w.Flush();
+					w.Close();
+				}
+				success	=	true;
+			} catch {}
+
+			return success;
+
+		}
+
+
+
+
+	}
+}
