@@ -31,7 +31,6 @@ using DralaLin.Logging;
 using DralaLin.Licensing;
 using DralaLin.Text.Forms;
 using DralaLin.Text;
-using DralaLin.Windows.Controls;
 using DralaLin.Windows.Controls.Menus;
 
 	[GuidAttribute("8EAE1BB2-614A-4216-95C9-78D88751EE26")]

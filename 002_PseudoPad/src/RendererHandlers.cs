@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using ActiproSoftware.SyntaxEditor;
 using DralaLin.Code.Generation;
-using DralaLin.Code.Parsing;
-using DralaLin.Code.Parsing.Pseudo;
-using RegexPad;
 
 namespace PseudoPad
 {

@@ -5,9 +5,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using ActiproSoftware.SyntaxEditor;
 using DralaLin.Code.Generation;
-using DralaLin.Code.Parsing;
-using DralaLin.Code.Parsing.Pseudo;
-using RegexPad;
 
 namespace PseudoPad
 {

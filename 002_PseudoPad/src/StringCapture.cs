@@ -1,6 +1,4 @@
 using System;
-using DralaLin.Text.RegularExpressions;
-using RegexPad;
 
 namespace PseudoPad
 {

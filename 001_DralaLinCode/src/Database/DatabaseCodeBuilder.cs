@@ -17,11 +17,11 @@ namespace DralaLin.Code.Database
 		{
 			add
 			{
-				this.progress = (ProgressHandler) Delegate.Combine(this.progress, value);
+				this.progress = (ProgressHandler) System.Delegate.Combine(this.progress, value);
 			}
 			remove
 			{
-				this.progress = (ProgressHandler) Delegate.Remove(this.progress, value);
+				this.progress = (ProgressHandler) System.Delegate.Remove(this.progress, value);
 			}
 		}
 

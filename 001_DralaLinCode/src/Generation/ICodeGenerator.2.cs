@@ -5,7 +5,7 @@ namespace DralaLin.Code.Generation
 	/// <summary>
 	/// Code generation defined.
 	/// </summary>
-	public interface ICodeGenerator
+	public partial interface ICodeGenerator
 	{
 		/// <summary>
 		/// An event that fires on progress messages.
@@ -21,11 +21,5 @@ namespace DralaLin.Code.Generation
 		/// Determines how we're to generate our object model.
 		/// </summary>
 		RenderMode RenderMode { get; set; }
-
-		/// <summary>
-		/// Generates our object model and renders it.
-		/// </summary>
-		/// <returns>The results.</returns>
-		SourcePacks Render();
 	}
 }

@@ -4,7 +4,7 @@ namespace DralaLin.Code.Generation
 	/// Implemented by generators that turn a model or a database schema into one or more named
 	/// source packs.
 	/// </summary>
-	public interface ICodeGenerator
+	public partial interface ICodeGenerator
 	{
 		/// <summary>
 		/// Returns every generated piece; how the output is split into packs is up to the

@@ -11,6 +11,15 @@ namespace DralaLin.Code.Generation
 		private string name;
 		private string extension;
 		private StringCollection keywords;
+		private StringCollection specialwords = new StringCollection();
+		private bool casesensative = true;
+		
+		/// <summary>
+		/// A blank description, filled in through its properties.
+		/// </summary>
+		public LanguageDescription() : this(null, null)
+		{
+		}
 		
 		/// <summary>
 		/// Starts with an empty keyword list so callers can add to it later.
@@ -39,6 +48,10 @@ namespace DralaLin.Code.Generation
 			{
 				return name;
 			}
+			set
+			{
+				name = value;
+			}
 		}
 		
 		public string Extension
@@ -54,6 +67,105 @@ namespace DralaLin.Code.Generation
 			get
 			{
 				return keywords;
+			}
+		}
+		
+		/// <summary>
+		/// A description with an empty keyword list that matches words with or without case.
+		/// </summary>
+		public LanguageDescription(string name, string extension, bool caseSensative) : this(name, extension)
+		{
+			this.casesensative = caseSensative;
+		}
+		
+		/// <summary>
+		/// The file extension without its leading dot, as in "cs".
+		/// </summary>
+		public string FileExtension
+		{
+			get
+			{
+				return extension == null ? null : extension.TrimStart('.');
+			}
+			set
+			{
+				extension = value;
+			}
+		}
+		
+		/// <summary>
+		/// When false, words are looked up lower-cased.
+		/// </summary>
+		public bool CaseSensative
+		{
+			get
+			{
+				return casesensative;
+			}
+			set
+			{
+				casesensative = value;
+			}
+		}
+		
+		/// <summary>
+		/// Words shown apart from the keywords, such as type names.
+		/// </summary>
+		public StringCollection SpecialWords
+		{
+			get
+			{
+				return specialwords;
+			}
+		}
+		
+		/// <summary>
+		/// Visual Basic .NET under the name the renderers and the XSLT renderer use.
+		/// </summary>
+		public static LanguageDescription VBNet
+		{
+			get
+			{
+				LanguageDescription ld = VB;
+				ld.name = "VB.Net";
+				return ld;
+			}
+		}
+		
+		public static LanguageDescription Java
+		{
+			get
+			{
+				LanguageDescription ld = new LanguageDescription("Java", ".java");
+				ld.keywords.AddRange(new string[] {
+					"abstract", "boolean", "break", "byte", "case", "catch", "char", "class", "const",
+					"continue", "default", "do", "double", "else", "extends", "final", "finally",
+					"float", "for", "goto", "if", "implements", "import", "instanceof", "int",
+					"interface", "long", "native", "new", "package", "private", "protected", "public",
+					"return", "short", "static", "super", "switch", "synchronized", "this", "throw",
+					"throws", "transient", "try", "void", "volatile", "while", "true", "false", "null"});
+				return ld;
+			}
+		}
+		
+		/// <summary>
+		/// Pseudo.Net; its keywords are the letters that start a type or an import.
+		/// </summary>
+		public static LanguageDescription PseudoCode
+		{
+			get
+			{
+				LanguageDescription ld = new LanguageDescription("Pseudo.Net", ".psc");
+				ld.keywords.AddRange(new string[] {"c", "i", "s", "e", "d", "col", "u", "ns", "v", "o", "destruct", "this"});
+				return ld;
+			}
+		}
+		
+		public static LanguageDescription XML
+		{
+			get
+			{
+				return new LanguageDescription("XML", ".xml");
 			}
 		}
 	

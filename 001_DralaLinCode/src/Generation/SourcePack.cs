@@ -1,14 +1,13 @@
 using System;
 using System.Collections;
 using System.Xml.Serialization;
-using DralaLin.Text.Highlighting.Highlighters;
 
 namespace DralaLin.Code.Generation
 {
     /// <summary>
     /// Pack of source code. Includes a unique name for the pack and a set of source.
     /// </summary>
-    public class SourcePack : ICloneable
+    public partial class SourcePack : ICloneable
 	{
 		private string name;
 		private string code;

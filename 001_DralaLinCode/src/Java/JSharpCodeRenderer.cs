@@ -376,7 +376,7 @@ namespace DralaLin.Code.Java
 				// every value is set. Line 356 tests the same condition, so each value with an
 				// argument has the field and constructor it needs; the two tests must stay
 				// identical.
-				if(en.EnumeratorType != EnumeratorType.Sequential || en.HasAllValues())
+				if(en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
 					sb.Append(string.Format("({0})", ev.Value.ToString()));
 				// A comma separates values but does not follow the last one. For three values,
 				// only the first two get one.
@@ -384,7 +384,7 @@ namespace DralaLin.Code.Java
 					sb.Append(",");
 				sb.Append("\r\n");
 			}
-			if(en.EnumeratorType != EnumeratorType.Sequential || en.HasAllValues())
+			if(en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
 			{
 				// The backing field and accessor use the Java primitive mapped from en.Parent.
 				// Unknown primitives map to "String" (see RenderPrimative).

@@ -351,7 +351,7 @@ namespace DralaLin.Code.Java
 				// some values missing, and the value field, accessor and constructor below are
 				// emitted under the same condition; changing one check without the other breaks
 				// the generated enum.
-				if (en.EnumeratorType != PrimativeType.String || en.HasAllValues())
+				if (en.Parent != PrimativeType.String || en.HasAllValues())
 				{
 					buf.Append(string.Format("({0})", ev.Value.ToString()));
 				}
@@ -362,7 +362,7 @@ namespace DralaLin.Code.Java
 				}
 				buf.Append("\r\n");
 			}
-			if (en.EnumeratorType != PrimativeType.String || en.HasAllValues())
+			if (en.Parent != PrimativeType.String || en.HasAllValues())
 			{
 				// The backing value field and constructor use the primitive type taken from
 				// en.Parent, not from EnumeratorType.

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Specialized;
 
-using DralaLin.Code.Collections;
 using DralaLin.Code.Generation;
 
 namespace DralaLin.Code.Reflection

@@ -294,7 +294,7 @@ namespace DralaLin.Code.Sql
 			buffer.AppendFormat("create table {0} (\r\n", SafeName(en.Name));
 			// When the ids are generated the key is an identity column. This test must match the
 			// one before the inserts, which then leave out the id.
-			if (en.EnumeratorType == EnumeratorType.Value && !en.HasAllValues())
+			if (en.EnumeratorType == EnumeratorType.Normal && !en.HasAllValues())
 			    buffer.AppendFormat("{1}{0} int Identity not null,\r\n", SafeName(en.Name.ToLower()+"_id"), LineStart(1));
 			else
 				buffer.AppendFormat("{1}{0} int not null,\r\n", SafeName(en.Name.ToLower()+"_id"), LineStart(1));
@@ -306,7 +306,7 @@ namespace DralaLin.Code.Sql
 
 			// Identity tables get only the name inserted. Otherwise each explicit enum value is
 			// written as the id.
-			if (en.EnumeratorType == EnumeratorType.Value && !en.HasAllValues())
+			if (en.EnumeratorType == EnumeratorType.Normal && !en.HasAllValues())
 			{
 				foreach (EnumeratorValue ev in en.Values)
 					buffer.AppendFormat("insert into {0} ({0}Value) values ('{1}')\r\n", SafeName(en.Name), ev.Name);

@@ -6,7 +6,7 @@ using System;
 /// <summary>
 /// Type converter class
 /// </summary>
-public class SqlDbTypeConverter
+public partial class SqlDbTypeConverter
 {
 #region	Public Methods
 	/// <summary>Converts a value of type System.Type to a value of type System.Data.SqlDbType.
@@ -54,7 +54,7 @@ public class SqlDbTypeConverter
 				return System.Data.SqlDbType.NText;
 			case "System.Data.SqlTypes.SqlNumeric":
 			case "Interfaces.LLBLGen.Sample.ObjectModel.SqlTypes.SqlNumeric":
-				return System.Data.SqlDbType.Numeric;
+				return System.Data.SqlDbType.Decimal;
 			case "System.Single":
 				return System.Data.SqlDbType.Real; 
 			case "System.DateTime[]": 
@@ -126,8 +126,6 @@ public class SqlDbTypeConverter
 			case System.Data.SqlDbType.NText:
 			case System.Data.SqlDbType.Variant:
 				return typeof(System.Object);
-			case System.Data.SqlDbType.Numeric:
-				return typeof(System.Decimal);
 			case System.Data.SqlDbType.Real:
 				return typeof(System.Single);
 			case System.Data.SqlDbType.SmallInt:
@@ -165,20 +163,6 @@ public class SqlDbTypeConverter
 	public static System.String CurrentMaxLengthString ="Current MaxLength";
 
 	#region System
-
-	/// <summary>
-	/// Finds the SQL type from the column's CLR type, then replaces it with "timestamp" when the
-	/// server-reported type name contains that word in any case.
-	/// </summary>
-	public static System.String GetDbDataType ( System.Data.DataColumn column )
-	{
-		// Throws ArgumentException when the column's CLR type is not in the GetSqlDbType table.
-		System.String dbDataTypeName = GetDbDataType (new SqlDbTypeConverter().GetSqlDbType ( column.DataType ));
-		//exceptions 
-		if(column.ExtendedProperties[DralaLin.Code.Sql.SqlDbTypeConverter.CurrentDataTypeString] != null && column.ExtendedProperties[DralaLin.Code.Sql.SqlDbTypeConverter.CurrentDataTypeString].ToString().ToLower().IndexOf("timestamp")>=0)
-			dbDataTypeName="timestamp";
-		return dbDataTypeName;
-	}
 
 	/// <summary>
 	/// Returns the type name in lower case, the way it is written in a T-SQL declaration, with no
@@ -224,9 +208,6 @@ public class SqlDbTypeConverter
 				break;
 			case System.Data.SqlDbType.NText:
 				_dataType = "ntext";
-				break;
-			case System.Data.SqlDbType.Numeric:
-				_dataType = "numeric";
 				break;
 			case System.Data.SqlDbType.NVarChar:
 				_dataType = "nvarchar";

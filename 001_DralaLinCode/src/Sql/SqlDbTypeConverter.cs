@@ -6,7 +6,7 @@ namespace DralaLin.Code.Sql
 	/// <summary>
 	/// Converts the data type of a data column to an SQL data type name.
 	/// </summary>
-	public class SqlDbTypeConverter
+	public partial class SqlDbTypeConverter
 	{
 		/// <summary>
 		/// Gets the SQL data type name for a data column.

@@ -4,8 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using DralaLin.Code;
-using DralaLin.Code.Languages;
-using DralaLin.Code.Parsers;
 using DralaLin.Code.Generation;
 
 namespace DralaLin.Code.VBNet
@@ -380,7 +378,7 @@ namespace DralaLin.Code.VBNet
 				sb.Append(String.Format("{1}{0}", ev.Name, LineStart(nesting+1)));
 				// Explicit values are written unless the enum is auto-numbered; an auto enum still
 				// gets them when every value has one, so supplied numbers are kept.
-				if (en.EnumeratorType != EnumeratorType.Auto || en.HasAllValues())
+				if (en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
 					sb.Append(String.Format(" = {0}", ev.Value));
 				sb.Append("\r\n");
 			}
@@ -1360,7 +1358,7 @@ namespace DralaLin.Code.VBNet
 				case MemberScopeModifier.Static:
 					return "Shared";
 				// This case falls through to the default, so instance members get no modifier.
-				case MemberScopeModifier.Instance:
+				case MemberScopeModifier.None:
 					// just default to instance if no modifier
 				default:
 					return String.Empty;

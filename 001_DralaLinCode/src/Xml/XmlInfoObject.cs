@@ -1,5 +1,4 @@
 using DralaLin.Code;
-using DralaLin.Text.Xml;
 
 namespace DralaLin.Code.Xml
 {

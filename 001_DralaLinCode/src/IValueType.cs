@@ -1,0 +1,9 @@
+namespace DralaLin.Code
+{
+	/// <summary>
+	/// Marks the types that are passed by value: structs and enumerators.
+	/// </summary>
+	public interface IValueType : IType
+	{
+	}
+}
