@@ -66,6 +66,12 @@ namespace DralaLin.Code.Xml
 				if(Progress != null) Progress(this, new DralaLin.Code.Generation.ProgressArgs(1, 0, "Starting deserialization..."));
 
 				pkg = ser.Deserialize(xml);
+				// XmlSerializer adds the imports it reads to the "System" every new namespace starts with.
+				foreach(Namespace ns in pkg.Namespaces)
+				{
+					ns.Imports.RemoveAt(0);
+					if(!ns.Imports.Contains("System")) ns.Imports.Insert(0, "System");
+				}
 
 				if(Progress != null)Progress(this, new DralaLin.Code.Generation.ProgressArgs(1, 1, "Deserialized successfully."));
 			}
