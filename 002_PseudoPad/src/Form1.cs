@@ -226,7 +226,7 @@ using DralaLin.Windows.Controls.Menus;
 
 			string template = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\Templates\\TypedCollection.cs.xslt";
 			((CSharpCodeRenderer)renderer).Templates.Add("collection", template);
-			renderer.RenderMode = RenderMode.Tree;
+			renderer.RenderMode = RenderMode.ByMemberContainer;
 			renderer.Progress += new DralaLin.Code.Generation.ProgressHandler(OnProgress);
 
 			// Autofill events and menu items
@@ -286,7 +286,7 @@ using DralaLin.Windows.Controls.Menus;
 
         private void LoadLanguage()
 		{
-			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty)) + "\\";
+			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\";
             // Assigning Language raises DocumentSyntaxLanguageLoaded, whose handler attaches a
             // semantic parser chosen by the language key.
             InputBox.Document.Language = SyntaxLanguage.LoadFromXml(path + "Languages\\Pseudo.Net.xml", 0);
@@ -324,7 +324,7 @@ using DralaLin.Windows.Controls.Menus;
             {
                 if (applicationpath == null)
                 {
-                    applicationpath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty)) + "\\";
+                    applicationpath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\";
                 }
                 return applicationpath;
             }
@@ -1899,17 +1899,17 @@ using DralaLin.Windows.Controls.Menus;
 						return 1;
 					case OutputLanguage.Java:
 						return 11;
-					case OutputLanguage.Pseudo:
+					case OutputLanguage.PseudoNet:
 						return 3;
-					case OutputLanguage.Sql:
+					case OutputLanguage.SQL:
 						return 9;
 					case OutputLanguage.VBNet:
 						return 2;
 					case OutputLanguage.VBNet2:
 						return 2;
-					case OutputLanguage.Xml:
+					case OutputLanguage.XML:
 						return 4;
-					case OutputLanguage.Html:
+					case OutputLanguage.Text:
 						return 8;
 				}
 			}
@@ -1918,7 +1918,7 @@ using DralaLin.Windows.Controls.Menus;
 
 		internal void SetInputLanguage(int ndx)
 		{
-			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty)) + "\\";
+			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\";
 			// ndx is an imageList1 index as returned by GetCodeIconIndex. HTML mode applies to
 			// everything except XML (4), and index 5 always selects HTML.
 			if ((htmlize && ndx != 4) || ndx == 5)
@@ -1992,7 +1992,7 @@ using DralaLin.Windows.Controls.Menus;
 
 		internal void SetLanguage(int ndx)
 		{
-			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty)) + "\\";
+			string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\";
 			// Same rule as SetInputLanguage, applied to the output editor and its save filter.
 			if ((htmlize && ndx != 4) || ndx == 5)
 			{
@@ -2065,7 +2065,7 @@ using DralaLin.Windows.Controls.Menus;
 				HtmlCodeGenerator hg = new HtmlCodeGenerator();
 				hg.LanguageDescription = lang;
 				// Normal mode is used because the HTML generator produces the markup itself.
-				hg.RenderMode = RenderMode.Normal; // don't need to html encode
+				hg.RenderMode = RenderMode.ByPackage; // don't need to html encode
 				// Any "*" in the output tab's title is stripped before the title is used as the
 				// pack name.
 				string nm = ((tabControl1.TabPages[1].Text).Replace("*", string.Empty));
