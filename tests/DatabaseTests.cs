@@ -24,9 +24,8 @@ public class DatabaseTests
 	{
 		SqlStoredProcGenerator gen = new SqlStoredProcGenerator(Conn(null));
 		SourcePacks one = gen.Render();
-		Assert.Equal(1, one.Count);
+		string sql = Assert.Single(one).Code;
 		Assert.Equal("StoredProcs", one[0].Name);
-		string sql = one[0].Code;
 		foreach (string p in new string[] { "spAuditLogAdd", "spCustomerAdd", "spInvoiceAdd", "spCustomerUpd", "spInvoiceUpd" })
 			Assert.Contains("create procedure " + p + "\r\n", sql);
 		Assert.DoesNotContain("spAuditLogUpd", sql);
