@@ -24,7 +24,7 @@ public class DatabaseTests
 	{
 		SqlStoredProcGenerator gen = new SqlStoredProcGenerator(Conn(null));
 		SourcePacks one = gen.Render();
-		string sql = Assert.Single(one).Code;
+		string sql = ((SourcePack)Assert.Single(one)).Code;
 		Assert.Equal("StoredProcs", one[0].Name);
 		foreach (string p in new string[] { "spAuditLogAdd", "spCustomerAdd", "spInvoiceAdd", "spCustomerUpd", "spInvoiceUpd" })
 			Assert.Contains("create procedure " + p + "\r\n", sql);
