@@ -14,15 +14,11 @@ namespace DralaLin.Code.Pseudo.Net
 	/// "--(line,column) message", line and column counted from 1.
 	/// </summary>
 	/// <remarks>
-	/// Statements end with ";" and types hold their members between braces:
-	/// "u System;", "ns Name;", "[mods] c|i|s|si Name [: Base, ...] { members }",
-	/// "[mods] e|ev|ef Name [: byte] { A [= 1], ... }", "[mods] d Type[] Name(params);" and
-	/// "[mods] col Type [Name];". Members: "(params) [: base|this(names)];", "destruct;",
-	/// "v Type Name;", "o Type(params);", "o Type op(params);", "Type[] this[params] {gs} [field];",
-	/// "Type[] Name(params);" and "Type[] Name {gs} [field];", which is a field when it carries
-	/// "|" or "~". The accessors and field name may also follow in a "//" comment on the same line.
-	/// Modifiers: + # * - visibility, ! @ ^ % &amp; inheritance, $ static, | ~ const and readonly,
-	/// &gt; &lt; explicit and implicit.
+	/// Types: "u X;", "ns X;", "c|i|s|si Name : Bases { }", "e|ev|ef Name : byte { A = 1 }",
+	/// "d Type Name(params);", "col Type Name;". Members: "(params) : base(names);", "destruct;",
+	/// "v Type Name;", "o Type(params);", "o Type op(params);", "Type this[params] {gs} [field];",
+	/// "Type Name(params);", "Type Name {gs} [field];" (a field with | or ~); the "{gs} [field]"
+	/// may also stand in a "//" comment after the ";". Modifier symbols come first.
 	/// </remarks>
 	public class PseudoCodeParser : ICodeBuilder
 	{
@@ -33,10 +29,8 @@ namespace DralaLin.Code.Pseudo.Net
 		private class Token
 		{
 			public string Text;
-			public bool Word;
-			public bool End;
-			public int Line;
-			public int Column;
+			public bool Word, End;
+			public int Line, Column;
 
 			public Token(string text, bool word, int line, int column)
 			{
@@ -284,10 +278,7 @@ namespace DralaLin.Code.Pseudo.Net
 			{
 				if (Peek().End) throw Error(Peek(), "\"}\" expected to close " + name);
 				int start = pos;
-				try
-				{
-					ParseMember(mc);
-				}
+				try { ParseMember(mc); }
 				catch (ParseException pe)
 				{
 					AddError(pe.Line, pe.Column, pe.Message);
@@ -364,14 +355,8 @@ namespace DralaLin.Code.Pseudo.Net
 		/// </summary>
 		private void SetInheritance(AbstractType t, InheritanceModifiers imods, Token at)
 		{
-			try
-			{
-				t.InheritanceModifiers = imods;
-			}
-			catch (ArgumentException ex)
-			{
-				AddError(at.Line, at.Column, ex.Message);
-			}
+			try { t.InheritanceModifiers = imods; }
+			catch (ArgumentException ex) { AddError(at.Line, at.Column, ex.Message); }
 		}
 
 		/// <summary>
@@ -399,6 +384,7 @@ namespace DralaLin.Code.Pseudo.Net
 				return;
 			}
 			if (!t.Word) throw Error(t, "A member expected");
+			if (" c i s si e ev ef ".IndexOf(" " + t.Text + " ") >= 0 && Peek(1).Word && (Peek(2).Text == "{" || Peek(2).Text == ":")) throw Error(t, "A type cannot be declared inside another");
 			if (t.Text == "destruct")
 			{
 				CheckModifiers(string.Empty, "a destructor");
@@ -412,7 +398,7 @@ namespace DralaLin.Code.Pseudo.Net
 			{
 				CheckModifiers(VisibilityMods + InheritanceMods + "$", "an event");
 				Next();
-				Event vnt = new Event(null, TypeName());
+				Event vnt = new Event(null, Name("a type name"));
 				vnt.Name = Name("an event name");
 				Expect(";");
 				vnt.VisibilityModifiers = m.vmods;
@@ -531,7 +517,7 @@ namespace DralaLin.Code.Pseudo.Net
 		private void ParseOperator(MemberContainer mc, ModifierContainer m)
 		{
 			Token at = Next();
-			string type = TypeName();
+			string type = Name("a type name");
 			string op = string.Empty;
 			Token last = null;
 			// The operator is a word (true, false) or symbols written together, such as "==".
@@ -603,15 +589,8 @@ namespace DralaLin.Code.Pseudo.Net
 			tokens = Tokenize(cmt.Text, cmt.Line, cmt.Column);
 			tokens.Insert(tokens.Count - 1, new Token(";", false, cmt.Line, cmt.Column + cmt.Text.Length));
 			pos = 0;
-			try
-			{
-				Accessors(ref g, ref s, ref field, false);
-			}
-			finally
-			{
-				tokens = saved;
-				pos = savedpos;
-			}
+			try { Accessors(ref g, ref s, ref field, false); }
+			finally { tokens = saved; pos = savedpos; }
 		}
 
 		/// <summary>
@@ -722,17 +701,6 @@ namespace DralaLin.Code.Pseudo.Net
 		}
 
 		/// <summary>
-		/// Reads a type name.
-		/// </summary>
-		private string TypeName()
-		{
-			bool array;
-			string type = TypeName(out array);
-			if (array) return type + "[]";
-			return type;
-		}
-
-		/// <summary>
 		/// Reads a type name and its "[]" array marker.
 		/// </summary>
 		private string TypeName(out bool array)
@@ -760,7 +728,7 @@ namespace DralaLin.Code.Pseudo.Net
 		{
 			bool negative = Accept("-");
 			Token t = Peek();
-			long value;
+			long value = 0;
 			bool ok = t.Word && (t.Text.StartsWith("0x")
 				? long.TryParse(t.Text.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value)
 				: long.TryParse(t.Text, NumberStyles.None, CultureInfo.InvariantCulture, out value));
@@ -814,9 +782,9 @@ namespace DralaLin.Code.Pseudo.Net
 			if (pos > 0 && tokens[pos - 1].Line < t.Line)
 			{
 				Token p = tokens[pos - 1];
-				return new ParseException(p.Line, p.Column + p.Text.Length, what + " expected");
+				return new ParseException(p.Line, p.Column + p.Text.Length, char.ToUpper(what[0]) + what.Substring(1) + " expected");
 			}
-			return new ParseException(t.Line, t.Column, what + " expected, found " + found);
+			return new ParseException(t.Line, t.Column, char.ToUpper(what[0]) + what.Substring(1) + " expected, found " + found);
 		}
 
 		private ParseException Error(Token t, string message)
@@ -839,7 +807,7 @@ namespace DralaLin.Code.Pseudo.Net
 				if (member && depth == 0 && t.Text == "}") return;
 				Next();
 				if (t.Text == "{") depth++;
-				else if (t.Text == "}" && --depth <= 0 && !member) return;
+				else if (t.Text == "}" && --depth <= 0) return;
 				else if (t.Text == ";" && depth == 0) return;
 			}
 		}
@@ -890,9 +858,9 @@ namespace DralaLin.Code.Pseudo.Net
 				list.Add(new Token(text.Substring(start, i - start), word, line, column));
 				column += i - start;
 			}
-			Token end = new Token(string.Empty, false, line, column);
-			end.End = true;
-			list.Add(end);
+			Token last = new Token(string.Empty, false, line, column);
+			last.End = true;
+			list.Add(last);
 			return list;
 		}
 
