@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,32 +13,41 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Builds Form1 behind the licence check, on an STA thread: the refusal shows BuyMe, which a
-	/// timer closes with Cancel, so die is true and nothing is licensed. The form is never shown;
-	/// tests call its handlers and read its controls. Dialogs the handlers show are answered from
-	/// timers set before the call.
+	/// Builds Form1 behind the licence check, on an STA thread: the refusal shows BuyMe, which is
+	/// answered Cancel, so die is true and nothing is licensed. The form is never shown; tests
+	/// call its handlers and read its controls. The modal dialogs the handlers open are answered
+	/// in turn by the actions queued before the call, from a Windows Forms timer.
 	/// </summary>
 	internal static class AppHarness
 	{
+		private static Queue<Action<Form>> answers = new Queue<Action<Form>>();
+		private static Form answered;
 		private static Exception pending;
 
-		public static void Run(Action<Form1> test)
+		public static void Run(Action<Form1> test, string file = null)
 		{
 			Exception error = null;
 			Thread thread = new Thread(delegate()
 			{
 				Form1 form = null;
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 				try
 				{
+					answers.Clear();
 					pending = null;
-					OnDialog<BuyMe>(delegate(BuyMe buy) { Press(buy, "Cancel"); });
-					form = new Form1();
+					timer.Interval = 50;
+					timer.Tick += Answer;
+					timer.Start();
+					Press("Cancel");
+					form = file == null ? new Form1() : new Form1(file);
 					Assert.True(form.die);
+					Assert.Null(form.lic);
 					test(form);
 				}
 				catch (Exception ex) { error = ex; }
 				finally
 				{
+					timer.Dispose();
 					if (form != null && form.pf != null) form.pf.Dispose();
 					if (form != null) form.Dispose();
 				}
@@ -48,35 +58,23 @@ namespace Tests
 			if (!thread.Join(120000)) throw new TimeoutException("A dialog was left open.");
 			if (error == null) error = pending;
 			if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+			Assert.Empty(answers);
 		}
 
 		/// <summary>
-		/// Once a form of type T opens, acts on it; the act must close it.
+		/// Answers the next modal dialog with act, which must close it.
 		/// </summary>
 		public static void OnDialog<T>(Action<T> act) where T : Form
 		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-				{
-					if (!(open is T) || !open.Modal) continue;
-					timer.Stop();
-					try { act((T)open); }
-					catch (Exception ex) { pending = ex; open.Close(); }
-					return;
-				}
-			};
-			timer.Start();
+			answers.Enqueue(delegate(Form f) { act((T)f); });
 		}
 
 		/// <summary>
-		/// Presses the button of the next dialog (a message box or a file dialog) by its text.
+		/// Presses the next dialog's button (message box, BuyMe, folder or font dialog) by its text.
 		/// </summary>
-		public static void Answer(string button)
+		public static void Press(string button)
 		{
-			OnDialog<Form>(delegate(Form f) { Press(f, button); });
+			OnDialog<Form>(delegate(Form f) { Click(f, button); });
 		}
 
 		/// <summary>
@@ -86,18 +84,44 @@ namespace Tests
 		{
 			OnDialog<Form>(delegate(Form f)
 			{
-				ComboBox name = Find<ComboBox>(f, delegate(ComboBox c) { return c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown; });
-				name.Text = path;
-				Press(f, Find<Button>(f, delegate(Button b) { return b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save"; }).Text);
+				Find<ComboBox>(f, delegate(ComboBox c) { return c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown; }).Text = path;
+				Find<Button>(f, delegate(Button b) { return b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save"; }).PerformClick();
 			});
 		}
 
-		private static void Press(Form f, string text)
+		/// <summary>
+		/// The caption of the message box answered with button.
+		/// </summary>
+		public static Func<string> Caption(string button)
 		{
-			Find<Button>(f, delegate(Button b) { return b.Text.Replace("&", "") == text.Replace("&", ""); }).PerformClick();
+			string caption = null;
+			OnDialog<Form>(delegate(Form f) { caption = f.Text; Click(f, button); });
+			return delegate { return caption; };
 		}
 
-		private static T Find<T>(Control parent, Predicate<T> match) where T : Control
+		private static void Answer(object sender, EventArgs e)
+		{
+			if (answers.Count == 0) return;
+			foreach (Form open in Application.OpenForms)
+			{
+				if (!open.Modal || !open.Visible || open == answered) continue;
+				// A dialog component may show the same form again: it counts as answered until it closes.
+				answered = open;
+				FormClosedEventHandler closed = null;
+				closed = delegate { answered = null; open.FormClosed -= closed; };
+				open.FormClosed += closed;
+				try { answers.Dequeue()(open); }
+				catch (Exception ex) { pending = ex; open.Close(); }
+				return;
+			}
+		}
+
+		private static void Click(Form f, string text)
+		{
+			Find<Button>(f, delegate(Button b) { return b.Text.Replace("&", "") == text; }).PerformClick();
+		}
+
+		internal static T Find<T>(Control parent, Predicate<T> match) where T : Control
 		{
 			foreach (Control c in parent.Controls)
 			{

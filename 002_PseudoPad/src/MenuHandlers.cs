@@ -396,7 +396,7 @@ namespace PseudoPad
 					// Render the xml serializer code.
 					try
 					{
-						string template = Path.GetDirectoryName(Application.ExecutablePath) + "\\Templates\\XmlSerializer." + description.FileExtension + ".xslt";
+						string template = frm.ApplicationPath + "Templates\\XmlSerializer." + description.FileExtension + ".xslt";
 						// When no class carries an XmlRoot attribute, cs is still null here; the
 						// exception is logged by the outer catch and the rendered code still
 						// loads, without serializer sources.
@@ -1492,7 +1492,7 @@ namespace PseudoPad
 				ProgressHandler rendererHandler = new ProgressHandler(renderhandlers.OnProgress);
 				// frm.pf must already exist here; it is used directly with no null check.
 				frm.pf.Progress("XML Validation", new ProgressArgs(1, 0, "XML validation started..."));
-				string appdir = Path.GetDirectoryName(Application.ExecutablePath);
+				string appdir = frm.ApplicationPath;
 				if (!appdir.EndsWith("\\")) appdir += "\\";
 				// The input is checked against CodeModel.xsd beside the executable before
 				// deserializing; a missing file throws and lands in the outer catch.

@@ -28,7 +28,7 @@ namespace PseudoPad
 			{
 				if (m.Groups["open"].Success)
 				{
-					open.Add(new KeyValuePair<string, int>(Key(m.Groups["open"].Value), m.Groups["open"].Index));
+					open.Add(new KeyValuePair<string, int>(Key(m.Groups["open"].Value), m.Index));
 				}
 				else if (m.Groups["close"].Success)
 				{

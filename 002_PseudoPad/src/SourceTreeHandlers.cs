@@ -65,7 +65,7 @@ namespace PseudoPad
 		{
 			// Only pack nodes can be deleted; the root and other nodes ignore the Delete key.
 			if(e.KeyCode == Keys.Delete && frm.treeView1.SelectedNode != null && frm.treeView1.SelectedNode.Tag is SourcePack)
-				frm.treeView1.Nodes.Remove(frm.treeView1.SelectedNode);
+				frm.treeView1.SelectedNode.Remove();
 		}
 
 		/* TreeView1_AfterLabelEdit
