@@ -20,7 +20,7 @@ namespace PseudoPad
 		public About(DralaLinLicense lic)
 		{
 			InitializeComponent();
-			labelProduct.Text = "Skeleton Crew 2.0\r\nVersion " + GetType().Assembly.GetName().Version;
+			labelProduct.Text = "Skeleton Crew 2.0";
 			if (lic == null || !lic.LicenseInfo.IsValid) RegisteredTo = "Unregistered.";
 			else RegisteredTo = lic.LicenseInfo.IsTemporary ? "Trial licence." : "Licensed.";
 		}
