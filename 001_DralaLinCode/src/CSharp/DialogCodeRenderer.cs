@@ -28,7 +28,7 @@ namespace DralaLin.Code.CSharp
 
 		public DialogCodeRenderer()
 		{
-			string path2 = Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "").Replace("/", "\\");
+			string path2 = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             path2 = Path.GetDirectoryName(path2);
             path2 += @"\Templates\TypedCollection.cs.xslt";
 

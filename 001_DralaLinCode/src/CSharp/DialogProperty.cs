@@ -2,6 +2,141 @@ using System;
 
 namespace DralaLin.Code.CSharp {
 	/// <summary>
+	/// One property of a generated dialog: the pieces of source it adds to each part of the
+	/// dialog class.
+	/// </summary>
+	internal abstract class DialogProperty {
+		protected string name;
+		protected PropertyType ptype;
+
+		/// <summary>
+		/// The control fields.
+		/// </summary>
+		public abstract string GetPrivates();
+		/// <summary>
+		/// The control creation in InitializeComponent.
+		/// </summary>
+		public abstract string GetInit();
+		/// <summary>
+		/// The control names, comma separated.
+		/// </summary>
+		public abstract string GetControls();
+		/// <summary>
+		/// The code that shows the object's value in the controls.
+		/// </summary>
+		public abstract string GetUIUpdate();
+		/// <summary>
+		/// The code that stores the controls' value in the object.
+		/// </summary>
+		public abstract string GetUpdateObject();
+		/// <summary>
+		/// The event handlers; parent is the edited type.
+		/// </summary>
+		public abstract string GetHandlers(string parent);
+	}
+
+	/// <summary>
+	/// Edits a primitive value through a text box; with no object name it edits the dialog's
+	/// object itself.
+	/// </summary>
+	internal class PrimativeProperty: DialogProperty {
+		protected Type type;
+		protected string target;
+
+		public PrimativeProperty(string name, Type type, bool self) {
+			this.name = name;
+			this.type = type;
+			this.ptype = PropertyType.Primative;
+			this.target = self? "obj" : "obj." + name;
+		}
+
+		public override string GetPrivates() {
+			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
+
+			buffer.AppendFormat("\t\tprivate System.Windows.Forms.TextBox {0}Prop;\r\n", name);
+			buffer.AppendFormat("\t\tprivate System.Windows.Forms.Label {0}PropLabel;\r\n", name);
+
+			return buffer.ToString();
+		}
+
+		public override string GetInit() {
+			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
+
+			buffer.AppendFormat("\t\t\tthis.{0}Prop = new System.Windows.Forms.TextBox();\r\n", name);
+			buffer.AppendFormat("\t\t\tthis.{0}PropLabel = new System.Windows.Forms.Label();\r\n", name);
+
+			return buffer.ToString();
+		}
+
+		public override string GetControls() {
+			return string.Format("{0}PropLabel, {0}Prop", name);
+		}
+
+		public override string GetUIUpdate() {
+			return string.Format("\t\t\t{0}Prop.Text = System.Convert.ToString({1});\r\n", name, target);
+		}
+
+		public override string GetUpdateObject() {
+			// An unknown type cannot be converted to, so its text is only shown.
+			if (type == null) return string.Empty;
+			return string.Format("\t\t\t{1} = ({2})System.Convert.ChangeType({0}Prop.Text, typeof({2}));\r\n", name, target, type.FullName);
+		}
+
+		public override string GetHandlers(string parent) {
+			return string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// Edits an enum value through a drop-down list of its names.
+	/// </summary>
+	internal class EnumProperty: DialogProperty {
+		protected string type;
+
+		public EnumProperty(string name, string type) {
+			this.name = name;
+			this.type = type;
+			this.ptype = PropertyType.Enumerator;
+		}
+
+		public override string GetPrivates() {
+			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
+
+			buffer.AppendFormat("\t\tprivate System.Windows.Forms.ComboBox {0}Prop;\r\n", name);
+			buffer.AppendFormat("\t\tprivate System.Windows.Forms.Label {0}PropLabel;\r\n", name);
+
+			return buffer.ToString();
+		}
+
+		public override string GetInit() {
+			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
+
+			buffer.AppendFormat("\t\t\tthis.{0}Prop = new System.Windows.Forms.ComboBox();\r\n", name);
+			buffer.AppendFormat("\t\t\tthis.{0}Prop.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;\r\n", name);
+			buffer.AppendFormat("\t\t\tthis.{0}Prop.Items.AddRange(System.Enum.GetNames(typeof({1})));\r\n", name, type);
+			buffer.AppendFormat("\t\t\tthis.{0}PropLabel = new System.Windows.Forms.Label();\r\n", name);
+
+			return buffer.ToString();
+		}
+
+		public override string GetControls() {
+			return string.Format("{0}PropLabel, {0}Prop", name);
+		}
+
+		public override string GetUIUpdate() {
+			return string.Format("\t\t\t{0}Prop.SelectedItem = obj.{0}.ToString();\r\n", name);
+		}
+
+		public override string GetUpdateObject() {
+			return string.Format("\t\t\tif ({0}Prop.SelectedItem != null) obj.{0} = ({1})System.Enum.Parse(typeof({1}), {0}Prop.SelectedItem.ToString());\r\n", name, type);
+		}
+
+		public override string GetHandlers(string parent) {
+			return string.Empty;
+		}
+	}
+
+	/// <summary>
 	/// Edits a list of items of the given type through a list box, with an add button that opens
 	/// the item type's dialog and a remove button.
 	/// </summary>
@@ -168,8 +303,8 @@ namespace DralaLin.Code.CSharp {
 			buffer.Append("\t\t\tif (dialog.ShowDialog(this) == DialogResult.OK) {\r\n");
 			// The value is written to obj only when the nested dialog returns OK, which is why
 			// GetUpdateObject has nothing to emit for this kind.
-			buffer.AppendFormat("\t\t\t\tobj.{0} = dialog.{0};\r\n", name);
-			buffer.AppendFormat("\t\t\t\t{0}PropLabel.Text = dialog.{0}.ToString();\r\n", name);
+			buffer.AppendFormat("\t\t\t\tobj.{0} = dialog.{1};\r\n", name, type);
+			buffer.AppendFormat("\t\t\t\t{0}PropLabel.Text = dialog.{1}.ToString();\r\n", name, type);
 			buffer.Append("\t\t\t}\r\n");
 			buffer.Append("\t\t}\r\n");
 

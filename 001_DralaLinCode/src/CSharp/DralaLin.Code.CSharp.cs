@@ -1698,7 +1698,7 @@ namespace DralaLin.Code.CSharp
 		/// Resolves a type name against typed collections, preferring the current namespace over
 		/// the whole package; with neither set the name is returned unchanged.
 		/// </summary>
-		private string RenderTypeName(string type)
+		protected virtual string RenderTypeName(string type)
 		{
 			if(nsp != null)
 				return RenderTypeName(type, nsp);

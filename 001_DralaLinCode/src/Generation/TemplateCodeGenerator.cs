@@ -46,8 +46,9 @@ namespace DralaLin.Code.Generation
 		}
 
 		/// <summary>
-		/// Applies the template to the document; the pack holds the trimmed result in the
-		/// template's language and has no name yet.
+		/// Applies the template to the document; the pack holds the result in the template's
+		/// language, with CRLF line ends like the renderers' own output (the renderers cut the
+		/// namespace lines by counting them), and has no name yet.
 		/// </summary>
 		protected SourcePack Transform(XmlDocument doc)
 		{
@@ -55,7 +56,7 @@ namespace DralaLin.Code.Generation
 			transform.Load(xslt);
 			StringWriter writer = new StringWriter();
 			transform.Transform(doc, null, writer);
-			SourcePack pack = new SourcePack(null, writer.ToString().Trim());
+			SourcePack pack = new SourcePack(null, writer.ToString().Replace("\r\n", "\n").Replace("\n", "\r\n"));
 			pack.LanguageDescription = lang;
 			return pack;
 		}
