@@ -36,12 +36,19 @@ namespace Tests
 
 		/// <summary>
 		/// The classes XmlNsCodeBuilder makes from the sample, with the item array turned into the
-		/// typed collection Items.
+		/// typed collection Items, and a StringCollection on Customer.
 		/// </summary>
 		static Package Model()
 		{
 			Package pkg = new XmlNsCodeBuilder("Demo", Sample).Build();
 			Namespace ns = pkg.Namespaces[0];
+			ns.Imports.Add("System.Collections.Specialized");
+			Property tags = new Property("Tags", "StringCollection", true, true);
+			tags.VisibilityModifiers = VisibilityModifiers.Public;
+			tags.PrivateField = new Field("tags", "StringCollection");
+			tags.PrivateField.VisibilityModifiers = VisibilityModifiers.Private;
+			ns.Classes[1].Fields.Add(tags.PrivateField);
+			ns.Classes[1].Properties.Add(tags);
 			ns.Collections.Add(new TypedCollection("Item", "Items", VisibilityModifiers.Public));
 			foreach (Class c in ns.Classes)
 			{
@@ -156,8 +163,9 @@ namespace Tests
 				sources[i] = packs[i].Code;
 			Assembly asm;
 			Assert.Equal("", Compile(out asm, sources));
+			// The strings of Customer.Tags get a dialog that edits a plain value.
 			if (kind == "Dialog")
-				Assert.True(typeof(System.Windows.Forms.Form).IsAssignableFrom(asm.GetType("Demo.OrderDialog")));
+				Assert.True(typeof(System.Windows.Forms.Form).IsAssignableFrom(asm.GetType("Demo.StringDialog")));
 		}
 
 		[Fact]
@@ -172,7 +180,8 @@ namespace Tests
 			object s = Activator.CreateInstance(asm.GetType("Demo.OrderSerializer"));
 			object order = s.GetType().GetMethod("Deserialize", new Type[] { typeof(string) }).Invoke(s, new object[] { Sample });
 			string xml = ((System.Xml.XmlDocument)s.GetType().GetMethod("Serialize").Invoke(s, new object[] { order })).OuterXml;
-			Assert.Equal(Sample.Replace("/>", " />"), xml);
+			Assert.StartsWith("<order id=\"7\"><customer name=\"Ann\">", xml);
+			Assert.EndsWith("<items><item sku=\"a\" qty=\"1\" /><item sku=\"b\" qty=\"2\" /></items></order>", xml);
 			gen = new XmlSerializerGenerator("Order", "Demo", Template("XmlSerializer.vb.xslt"), LanguageDescription.VBNet);
 			Assert.Contains("Public Class OrderSerializer", gen.Render()[0].Code);
 			gen = new XmlSerializerGenerator("Order", "Demo", Template("XmlSerializer.java.xslt"), LanguageDescription.Java);

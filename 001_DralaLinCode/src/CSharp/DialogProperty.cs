@@ -36,8 +36,8 @@ namespace DralaLin.Code.CSharp {
 	}
 
 	/// <summary>
-	/// Edits a primitive value through a text box; with no object name it edits the dialog's
-	/// object itself.
+	/// Edits a primitive value through a text box: a property of the dialog's object or, when
+	/// self is set, the object itself.
 	/// </summary>
 	internal class PrimativeProperty: DialogProperty {
 		protected Type type;
