@@ -14,28 +14,6 @@ namespace Tests
 	/// </summary>
 	public class DialogTests
 	{
-		/// <summary>
-		/// Once the modal dialog of type T is open, acts on it (the act ends by pressing a button).
-		/// </summary>
-		private static void OnDialog<T>(Action<T> act) where T : Form
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-				{
-					if (open is T)
-					{
-						timer.Stop();
-						act((T)open);
-						return;
-					}
-				}
-			};
-			timer.Start();
-		}
-
 		[Fact]
 		public void PickedCaptureGoesBackToItsBox()
 		{
@@ -48,7 +26,7 @@ namespace Tests
 				Assert.Equal(2, form.strings.Count);
 
 				// Newest first: the second entry is the first input.
-				OnDialog<StringPicker>(picker =>
+				AppHarness.OnDialog<StringPicker>(picker =>
 				{
 					picker.listCaptures.SelectedIndex = 1;
 					picker.checkClear.Checked = true;
@@ -67,7 +45,7 @@ namespace Tests
 		{
 			AppHarness.Run(form =>
 			{
-				OnDialog<RendererForm>(dialog =>
+				AppHarness.OnDialog<RendererForm>(dialog =>
 				{
 					dialog.comboRenderer.SelectedIndex = dialog.comboRenderer.FindStringExact("SQL (tables)");
 					TypeDescriptor.GetProperties(dialog.Renderer)["DefaultVarcharSize"].SetValue(dialog.Renderer, 77);
