@@ -59,7 +59,9 @@ namespace Tests
 				Assert.Contains("create table", form.OutputBox.Text.ToLower());
 				Assert.Contains("varchar(77)", form.OutputBox.Text);
 
+				// Config.xml is written beside the running exe (here the test host).
 				string config = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Config.xml");
+				string before = File.Exists(config) ? File.ReadAllText(config) : null;
 				try
 				{
 					form.saved1 = form.saved2 = true;
@@ -70,7 +72,8 @@ namespace Tests
 				}
 				finally
 				{
-					File.Delete(config);
+					if (before == null) File.Delete(config);
+					else File.WriteAllText(config, before);
 				}
 			});
 		}
