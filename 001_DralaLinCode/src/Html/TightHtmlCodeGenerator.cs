@@ -174,7 +174,7 @@ namespace DralaLin.Code.Html {
                 code.Code.Replace("\n", string.Empty);
                 CustomTokenizer tokenizer = new CustomTokenizer(code.Code, false);
                 tokens = tokenizer.Tokens;
-                // Starting from Tag means the first Content token always opens a comment span.
+                // Starting from Tag means the first Comment token always opens a comment span.
                 last = TokenState.Tag;
 
 
@@ -277,10 +277,10 @@ namespace DralaLin.Code.Html {
                         }
                     }
                 
-                    // Consecutive Content tokens share one comment span. The span is closed only
-                    // when a non-Content token follows.
-                    if(token.TokenState == TokenState.Content) {
-                        if(last != TokenState.Content) {
+                    // Consecutive Comment tokens share one comment span. The span is closed only
+                    // when a non-Comment token follows.
+                    if(token.TokenState == TokenState.Comment) {
+                        if(last != TokenState.Comment) {
                             html.AppendFormat("<span class=\"{0}Comment\">", lang.FileExtension);
                         }
                         // In a comment, the line number goes inside the comment span; otherwise it
@@ -289,9 +289,9 @@ namespace DralaLin.Code.Html {
                             html.Append(aPrepend);
                         }
                         html.Append(Clean(token.Text));
-                        last = TokenState.Content;
+                        last = TokenState.Comment;
                     } else {
-                        if(last == TokenState.Content) {
+                        if(last == TokenState.Comment) {
                             html.Append("</span>");
                         }
                         if(prepend) {

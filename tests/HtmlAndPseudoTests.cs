@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using DralaLin.Code.Generation;
+using DralaLin.Code.Html;
+using DralaLin.Logging;
+using DralaLin.Xml;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Source made into coloured HTML in each layout, XML checked against a schema and an error
+	/// written to the log file, as the app does them.
+	/// </summary>
+	public class HtmlAndPseudoTests
+	{
+		[Theory]
+		[InlineData(HtmlGeneratorType.Simple)]
+		[InlineData(HtmlGeneratorType.FitToPage)]
+		[InlineData(HtmlGeneratorType.SplitPanel)]
+		public void SourceOfEachLanguageBecomesColouredHtml(HtmlGeneratorType type)
+		{
+			// language, source, a keyword it must colour, a comment it must colour
+			object[][] samples = {
+				new object[] {LanguageDescription.CSharp, "// note\r\npublic class A { int x = 1; }\r\n", "class", "// note"},
+				new object[] {LanguageDescription.VBNet, "Public Class A\r\nEnd Class\r\n", "Class", null},
+				new object[] {LanguageDescription.Java, "/* note */\r\npublic class A {}", "class", "/* note */"},
+				new object[] {LanguageDescription.PseudoCode, "c Person\r\n\t+ string Name\r\n", "c", null},
+				new object[] {LanguageDescription.SQL, "SELECT a FROM t", "SELECT", null},
+				new object[] {LanguageDescription.XML, "<a><!-- note --><b x=\"1\">t</b></a>", null, "&lt;!-- note --&gt;"}
+			};
+			foreach (object[] sample in samples)
+			{
+				LanguageDescription lang = (LanguageDescription)sample[0];
+				HtmlCodeGenerator hg = new HtmlCodeGenerator();
+				hg.HtmlGeneratorType = type;
+				hg.LanguageDescription = lang;
+				hg.RenderMode = RenderMode.ByPackage;
+				hg.Code = new SourcePack("Sample", (string)sample[1]);
+				hg.Code.LanguageDescription = lang;
+				SourcePacks packs = hg.Render();
+
+				string html = packs[0].Code;
+				string ext = lang.FileExtension;
+				Assert.Equal("Sample", packs[0].Name);
+				Assert.StartsWith("<html>", html);
+				if (sample[2] != null)
+					Assert.Contains("<span class=\"" + ext + "KeyWord\">" + sample[2] + "</span>", html);
+				if (sample[3] != null)
+					Assert.Matches("<span class=\"" + ext + "Comment\">(<span class=\"Number\">1:</span> )?" + Regex.Escape((string)sample[3]) + "</span>", html);
+			}
+		}
+
+		private const string Xsd =
+			"<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">" +
+			"<xs:element name=\"Book\"><xs:complexType><xs:sequence>" +
+			"<xs:element name=\"Title\" type=\"xs:string\"/><xs:element name=\"Pages\" type=\"xs:int\"/>" +
+			"</xs:sequence></xs:complexType></xs:element></xs:schema>";
+
+		[Theory]
+		[InlineData("<Book><Title>One</Title><Pages>100</Pages></Book>", true)]
+		[InlineData("<Book><Title>One</Title><Pages>many</Pages></Book>", false)]
+		[InlineData("<Book><Pages>100</Pages></Book>", false)]
+		public void XmlIsValidatedAgainstItsSchema(string xml, bool valid)
+		{
+			// As Tools > Validate Against Schema does it (MenuHandlers.cs).
+			IXmlDocumentValidator validator = new XmlValidationUtility();
+			Assert.Equal(valid, validator.Validate(xml, Xsd));
+			Assert.Equal(valid, validator.Errors.Count == 0);
+		}
+
+		[Fact]
+		public void ErrorIsWrittenToTheLogFile()
+		{
+			// As Form1.Log(Exception) and Log(string) do it, into Errors.log.
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "Errors.log");
+			try
+			{
+				ILogger logger = new FileLogger(path);
+				logger.Log(new Log(new InvalidOperationException("HTMLize failed")));
+				logger.Log(new Log(LogType.Information, "second entry"));
+				string text = File.ReadAllText(path);
+				Assert.Contains("InvalidOperationException: HTMLize failed", text);
+				Assert.Contains("second entry", text);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+	}
+}
