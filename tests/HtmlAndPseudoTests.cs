@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Code.Html;
+using DralaLin.Code.Pseudo;
 using DralaLin.Logging;
 using DralaLin.Xml;
 using Xunit;
@@ -10,8 +11,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Source made into coloured HTML in each layout, XML checked against a schema and an error
-	/// written to the log file, as the app does them.
+	/// Source made into coloured HTML in each layout, Pseudo v1 text made into code, XML checked
+	/// against a schema and an error written to the log file.
 	/// </summary>
 	public class HtmlAndPseudoTests
 	{
@@ -50,6 +51,28 @@ namespace Tests
 				if (sample[3] != null)
 					Assert.Matches("<span class=\"" + ext + "Comment\">(<span class=\"Number\">1:</span> )?" + Regex.Escape((string)sample[3]) + "</span>", html);
 			}
+		}
+
+		private const string PseudoV1 =
+			"u System.Collections\r\n\r\ne Color { Red, Green }\r\n// left out\r\nc Person\r\n" +
+			"\t+ string Name\r\n\t+ void Greet(string msg)\r\ncol Person\r\n";
+
+		[Theory]
+		[InlineData("C#", CodeType.Code, "namespace Demo {|enum Color {|public class Person {|public string Name {|public void Greet(string msg) {|class Persons : System.Collections.CollectionBase")]
+		[InlineData("C#", CodeType.Spec, "public interface IPerson {|string Name { get; set; }|void Greet(string msg);")]
+		[InlineData("VB", CodeType.Code, "Namespace Demo|Enum Color|Class Person|Public Property Name() As string|Public Sub Greet(ByVal msg As string)|Class Persons")]
+		[InlineData("Java", CodeType.Code, "package Demo|class Color {|class Person {|public string getName() {|public void Greet(string msg) {|class Persons")]
+		[InlineData("HTML", CodeType.Code, "<span class=PseudoKeyWord>c</span> Person|<span class=PseudoSpecial>string</span> Name {gs}|<span class=PseudoKeyWord>col</span> Person Persons")]
+		public void PseudoV1TextBecomesCode(string language, CodeType type, string expected)
+		{
+			IPseudoCodeGenerator generator = language == "C#" ? PseudoCodeGenerator.CSharpGenerator
+				: language == "VB" ? PseudoCodeGenerator.VBGenerator
+				: language == "Java" ? PseudoCodeGenerator.JavaGenerator
+				: PseudoCodeGenerator.PseudoCodeHtmlGenerator;
+			string code = generator.Code(PseudoV1, "Demo", type);
+			foreach (string part in expected.Split('|'))
+				Assert.Contains(part, code);
+			Assert.DoesNotContain("left out", code);
 		}
 
 		private const string Xsd =
