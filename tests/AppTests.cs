@@ -104,10 +104,12 @@ namespace Tests
 			File.WriteAllText(file, "c Start {\r\n}");
 			Run(form =>
 			{
-				Assert.Equal("c Start {\r\n}", form.InputBox.Text);
+				Assert.Equal("c Start {\n}", form.InputBox.Text);
 				Assert.Equal(file, form.file1);
 				Assert.True(form.saved1);
 				Assert.Equal("Input", form.tabControl1.TabPages[0].Text);
+				form.mnuFileSave_Click(null, EventArgs.Empty);
+				Assert.Equal("c Start {\r\n}", File.ReadAllText(file));
 			}, file);
 		}
 
@@ -339,14 +341,14 @@ namespace Tests
 
 				tree.SelectedNode = FindNode(tree.Nodes, "Class");
 				form.treeView2.Fire();
-				Assert.Equal("+c ClassName {\r\n}", form.InputBox.Text);
+				Assert.Equal("+c ClassName {\n}", form.InputBox.Text);
 				Assert.Equal("ClassName", form.InputBox.SelectedView.SelectedText);
 
 				form.InputBox.SelectedView.Selection.SelectRange(form.InputBox.Text.Length - 1, 0);
 				tree.SelectedNode = FindNode(tree.Nodes, "Method");
 				form.treeView2.Fire();
-				Assert.Equal("+c ClassName {\r\n\r\n\tType MethodName();}", form.InputBox.Text);
-				Assert.Equal(4, form.InputBox.SelectedView.Selection.Length);
+				Assert.Equal("+c ClassName {\n\n\tType MethodName();}", form.InputBox.Text);
+				Assert.Equal("Type", form.InputBox.SelectedView.SelectedText);
 			});
 		}
 

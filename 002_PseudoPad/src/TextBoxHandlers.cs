@@ -128,7 +128,8 @@ namespace PseudoPad
 
 		/* Save
 		 * Writes the box to its file, asking for a name first when it has none or askname is
-		 * set (Save As). The tab keeps its name less the "*". */
+		 * set (Save As); the editor keeps line ends as "\n", the file gets "\r\n" (as WriteFile).
+		 * The tab keeps its name less the "*". */
 		private bool Save(bool input, bool askname)
 		{
 			string path = input ? frm.file1 : frm.file2;
@@ -143,7 +144,7 @@ namespace PseudoPad
 			{
 				using(StreamWriter sw = new StreamWriter(path, false))
 				{
-					sw.Write((input ? frm.InputBox : frm.OutputBox).Text);
+					sw.Write((input ? frm.InputBox : frm.OutputBox).Text.Replace("\n", "\r\n"));
 				}
 				Reset(input, path, frm.tabControl1.TabPages[input ? 0 : 1].Text.TrimEnd('*', ' '));
 				return true;

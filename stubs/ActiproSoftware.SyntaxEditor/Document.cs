@@ -7,8 +7,9 @@ using System.Collections.Generic;
 namespace ActiproSoftware.SyntaxEditor
 {
 	/// <summary>
-	/// The text an editor shows, with its language, line indicators and outlining nodes. Lines end at '\n'
-	/// (a '\r' before it belongs to the line end); line indexes and offsets are 0-based.
+	/// The text an editor shows, with its language, line indicators and outlining nodes. Lines end at '\n':
+	/// like the real control, the document keeps each "\r\n" it is given as "\n" (the app's offsets count
+	/// one character a line end; files are written back with "\r\n"); line indexes and offsets are 0-based.
 	/// </summary>
 	public class Document
 	{
@@ -73,6 +74,7 @@ namespace ActiproSoftware.SyntaxEditor
 		/// </summary>
 		internal void Replace(int offset, int length, string value)
 		{
+			value = value.Replace("\r\n", "\n");
 			int line = LineOf(offset);
 			int removed = Count(text.Substring(offset, length));
 			int added = Count(value);

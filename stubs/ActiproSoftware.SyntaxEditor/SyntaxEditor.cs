@@ -246,7 +246,7 @@ namespace ActiproSoftware.SyntaxEditor
 			Compare(shown, now, out same, out tail);
 			int start = ToDocument(same, false);
 			int end = ToDocument(shown.Length - tail, true);
-			string value = now.Substring(same, now.Length - tail - same);
+			string value = now.Substring(same, now.Length - tail - same).Replace("\r\n", "\n");
 			document.Replace(start, end - start, value);
 			Select(start + value.Length, 0);
 		}
@@ -326,6 +326,7 @@ namespace ActiproSoftware.SyntaxEditor
 		/// <summary>Replaces a Document range and selects the new text, or puts the caret after it.</summary>
 		internal void Edit(int offset, int length, string value, bool select)
 		{
+			value = value.Replace("\r\n", "\n");
 			document.Replace(offset, length, value);
 			Select(select ? offset : offset + value.Length, select ? value.Length : 0);
 		}
