@@ -24,7 +24,10 @@ namespace Tests
 		private static Form answered;
 		private static Exception pending;
 
-		public static void Run(Action<Form1> test, string file = null)
+		/// <summary>
+		/// licence, when given, queues the answers to BuyMe in place of the one Cancel.
+		/// </summary>
+		public static void Run(Action<Form1> test, string file = null, Action licence = null)
 		{
 			Exception error = null;
 			Thread thread = new Thread(delegate()
@@ -38,7 +41,8 @@ namespace Tests
 					timer.Interval = 50;
 					timer.Tick += Answer;
 					timer.Start();
-					Press("Cancel");
+					if (licence == null) Press("Cancel");
+					else licence();
 					form = file == null ? new Form1() : new Form1(file);
 					Assert.True(form.die);
 					Assert.Null(form.lic);

@@ -8,7 +8,7 @@ using Xunit;
 // Invoice with an identity key, AuditLog without a key).
 public class DatabaseTests
 {
-	static MsSqlDbString Conn(string database)
+	internal static MsSqlDbString Conn(string database)
 	{
 		MsSqlDbString dbs = new MsSqlDbString();
 		dbs.Server = Environment.GetEnvironmentVariable("PSEUDOPAD_DB_SERVER") ?? "127.0.0.1";
