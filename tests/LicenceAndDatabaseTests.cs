@@ -93,7 +93,7 @@ namespace Tests
 				form.mnuToolsScriptStoredProc_Click(null, EventArgs.Empty);
 				string sql = form.OutputBox.Text;
 				foreach (string p in new string[] { "spAuditLogAdd", "spCustomerAdd", "spInvoiceAdd", "spCustomerUpd", "spInvoiceUpd" })
-					Assert.Contains("create procedure " + p + "\r\n", sql);
+					Assert.Contains("create procedure " + p + "\n", sql);
 				Assert.DoesNotContain("spAuditLogUpd", sql);
 				Assert.Equal(1, form.tabControl1.SelectedIndex);
 
