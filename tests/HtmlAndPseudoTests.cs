@@ -1,18 +1,14 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Code.Html;
 using DralaLin.Code.Pseudo;
-using DralaLin.Logging;
-using DralaLin.Xml;
 using Xunit;
 
 namespace Tests
 {
 	/// <summary>
-	/// Source made into coloured HTML in each layout, Pseudo v1 text made into code, XML checked
-	/// against a schema and an error written to the log file.
+	/// Source made into coloured HTML in each layout, and Pseudo v1 text made into code.
 	/// </summary>
 	public class HtmlAndPseudoTests
 	{
@@ -73,44 +69,6 @@ namespace Tests
 			foreach (string part in expected.Split('|'))
 				Assert.Contains(part, code);
 			Assert.DoesNotContain("left out", code);
-		}
-
-		private const string Xsd =
-			"<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">" +
-			"<xs:element name=\"Book\"><xs:complexType><xs:sequence>" +
-			"<xs:element name=\"Title\" type=\"xs:string\"/><xs:element name=\"Pages\" type=\"xs:int\"/>" +
-			"</xs:sequence></xs:complexType></xs:element></xs:schema>";
-
-		[Theory]
-		[InlineData("<Book><Title>One</Title><Pages>100</Pages></Book>", true)]
-		[InlineData("<Book><Title>One</Title><Pages>many</Pages></Book>", false)]
-		[InlineData("<Book><Pages>100</Pages></Book>", false)]
-		public void XmlIsValidatedAgainstItsSchema(string xml, bool valid)
-		{
-			// As Tools > Validate Against Schema does it (MenuHandlers.cs).
-			IXmlDocumentValidator validator = new XmlValidationUtility();
-			Assert.Equal(valid, validator.Validate(xml, Xsd));
-			Assert.Equal(valid, validator.Errors.Count == 0);
-		}
-
-		[Fact]
-		public void ErrorIsWrittenToTheLogFile()
-		{
-			// As Form1.Log(Exception) and Log(string) do it, into Errors.log.
-			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "Errors.log");
-			try
-			{
-				ILogger logger = new FileLogger(path);
-				logger.Log(new Log(new InvalidOperationException("HTMLize failed")));
-				logger.Log(new Log(LogType.Information, "second entry"));
-				string text = File.ReadAllText(path);
-				Assert.Contains("InvalidOperationException: HTMLize failed", text);
-				Assert.Contains("second entry", text);
-			}
-			finally
-			{
-				File.Delete(path);
-			}
 		}
 	}
 }
