@@ -205,9 +205,8 @@ namespace PseudoPad
 
 				// The typed collections render through this template, as registered at load.
 				string template = Path.GetDirectoryName(Application.ExecutablePath) + "\\Templates\\TypedCollection.";
-				if (renderers[index] is CSharpCodeRenderer)
-					((CSharpCodeRenderer)renderers[index]).Templates.Add("collection", template + "cs.xslt");
-				else if (renderers[index] is CSharp2CodeRenderer)
+				// CSharpCodeRenderer is a CSharp2CodeRenderer.
+				if (renderers[index] is CSharp2CodeRenderer)
 					((CSharp2CodeRenderer)renderers[index]).Templates.Add("collection", template + "cs.xslt");
 				else if (renderers[index] is VBCodeRenderer)
 					((VBCodeRenderer)renderers[index]).Templates.Add("collection", template + "vb.xslt");

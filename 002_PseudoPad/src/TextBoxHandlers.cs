@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DralaLin.Code.Generation;
 
 namespace PseudoPad
 {
@@ -128,7 +129,7 @@ namespace PseudoPad
 
 		/* Save
 		 * Writes the box to its file, asking for a name first when it has none or askname is
-		 * set (Save As); the editor keeps line ends as "\n", the file gets "\r\n" (as WriteFile).
+		 * set (Save As); Form1.WriteFile gives the file "\r\n" line ends.
 		 * The tab keeps its name less the "*". */
 		private bool Save(bool input, bool askname)
 		{
@@ -142,10 +143,7 @@ namespace PseudoPad
 			}
 			try
 			{
-				using(StreamWriter sw = new StreamWriter(path, false))
-				{
-					sw.Write((input ? frm.InputBox : frm.OutputBox).Text.Replace("\n", "\r\n"));
-				}
+				frm.WriteFile(new SourcePack(null, (input ? frm.InputBox : frm.OutputBox).Text), path);
 				Reset(input, path, frm.tabControl1.TabPages[input ? 0 : 1].Text.TrimEnd('*', ' '));
 				return true;
 			}
