@@ -192,6 +192,15 @@ namespace Tests
 				});
 				form.mnuFilePrintPreview.PerformClick();
 				Assert.Equal(2, shown);
+
+				// Page Setup: a choice made in the dialog is what the editor's print document uses.
+				OnDialog<Form>(f =>
+				{
+					Find<RadioButton>(f, r => r.Text.Replace("&", "") == "Landscape").Checked = true;
+					Find<Button>(f, b => b.Text.Replace("&", "") == "OK").PerformClick();
+				});
+				form.mnuFilePageSettings.PerformClick();
+				Assert.True(form.InputBox.PrintSettings.PrintDocument.DefaultPageSettings.Landscape);
 			});
 		}
 	}
