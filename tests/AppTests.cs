@@ -488,6 +488,12 @@ namespace Tests
 				form.mnuToolsPsuedoModel_Click(null, EventArgs.Empty);
 				Assert.Contains("class Foo", ((DralaLin.Code.Generation.SourcePack)Pack(form, "Foo").Tag).Code);
 				Assert.False(form.pf.Visible);
+
+				// XML-serialize option: the parsed model gets the serializer's attributes.
+				form.xmlserialize = true;
+				form.InputBox.Text = "u System;\r\n\r\nns Zoo;\r\n\r\n+ e Diet { Meat, Plants }\r\n+ c Animal {\r\n\t+string Name;\r\n\t+Diet Eats;\r\n\t+void Feed(int grams);\r\n}\r\n";
+				form.mnuToolsPsuedoModel_Click(null, EventArgs.Empty);
+				Assert.Contains("[XmlAttribute(\"name\")]", ((DralaLin.Code.Generation.SourcePack)Pack(form, "Animal").Tag).Code);
 			});
 		}
 	}

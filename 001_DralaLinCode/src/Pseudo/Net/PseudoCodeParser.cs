@@ -109,7 +109,7 @@ namespace DralaLin.Code.Pseudo.Net
 			pos = 0;
 			lines = tokens[tokens.Count - 1].Line;
 
-			Package pkg = new Package();
+			Package pkg = new Package("Pseudo.Net Generated");
 			Namespace ns = null;
 			StringCollection pending = new StringCollection();
 			while (!Peek().End)
