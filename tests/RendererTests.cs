@@ -215,7 +215,7 @@ namespace Tests
 			Package pkg = new ReflectionCodeBuilder(asm.Location).Build();
 			string code = Join(CSharp(RenderMode.ByPackage).Render(pkg));
 			Assert.Contains("class Calc", code);
-			Assert.Contains("Add(", code);
+			Assert.Matches("\n\\s*public [\\w.]+ Add\\(", code);
 		}
 
 		[Fact]

@@ -244,6 +244,7 @@ namespace DralaLin.Code.Reflection
 				m.Array = mi.ReturnType.IsArray;
 				// Inherit is false, so only attributes declared on this method itself are kept.
 				ProcessAttributes(mi.GetCustomAttributes(false), m);
+				m.VisibilityModifiers = VisibilityModifiers.None;
 				if(mi.IsPrivate)
 				{
 					m.VisibilityModifiers |= VisibilityModifiers.Private;
