@@ -120,7 +120,7 @@ namespace Tests
 			}
 		}
 
-		private static void Click(Form f, string text)
+		internal static void Click(Form f, string text)
 		{
 			Find<Button>(f, delegate(Button b) { return b.Text.Replace("&", "") == text; }).PerformClick();
 		}

@@ -197,7 +197,7 @@ namespace Tests
 				OnDialog<Form>(f =>
 				{
 					Find<RadioButton>(f, r => r.Text.Replace("&", "") == "Landscape").Checked = true;
-					Find<Button>(f, b => b.Text.Replace("&", "") == "OK").PerformClick();
+					Click(f, "OK");
 				});
 				form.mnuFilePageSettings.PerformClick();
 				Assert.True(form.InputBox.PrintSettings.PrintDocument.DefaultPageSettings.Landscape);
