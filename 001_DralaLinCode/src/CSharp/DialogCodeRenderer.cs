@@ -79,6 +79,7 @@ namespace DralaLin.Code.CSharp
 			{
 				nscoll.AddRange(this.Render(ns));
 			}
+			packaged=false;
 
 			if(progress!=null)
 			{
@@ -329,8 +330,8 @@ namespace DralaLin.Code.CSharp
 
 			foreach(TypedCollection tc in p.Container.Container.Collections)
 			{
-				// The property's Name, not its Type, is compared with the collection names.
-				if(p.Name.Equals(tc.Name)) return true;
+				// The property's Type is compared with the collection names.
+				if(p.Type.Equals(tc.Name)) return true;
 			}
 
 			return false;
@@ -354,7 +355,7 @@ namespace DralaLin.Code.CSharp
 
 			foreach(TypedCollection tc in p.Container.Container.Collections)
 			{
-				if(p.Name.Equals(tc.Name)) return tc;
+				if(p.Type.Equals(tc.Name)) return tc;
 			}
 
 			return null;
