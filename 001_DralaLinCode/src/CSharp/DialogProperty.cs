@@ -198,8 +198,10 @@ namespace DralaLin.Code.CSharp {
 		public override string GetUpdateObject() {
 			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
 
+			// The object's collection is emptied first, so the list box's items replace it.
 			// Unlike the load step, the emitted loop does not check obj.{name} for null, so the
 			// saved object must already hold a collection to add into.
+			buffer.AppendFormat("\t\t\tif (obj.{0} != null) obj.{0}.Clear();\r\n", name);
 			buffer.AppendFormat("\t\t\tforeach ({1} s in {0}Prop.Items) {{\r\n", name, type);
 			buffer.AppendFormat("\t\t\t\tobj.{0}.Add(s);\r\n", name);
 			buffer.Append("\t\t\t}\r\n");
