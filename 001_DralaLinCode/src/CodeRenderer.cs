@@ -114,8 +114,8 @@ namespace DralaLin.Code
 		public Object Clone()
 		{
 			Package p = new Package();
-			// Name must not be null here.
-			p.Name = (string)name.Clone();
+			// Name may be null here.
+			p.Name = name == null ? null : (string)name.Clone();
 			foreach(string s in Imports)
 			{
 				p.Imports.Add((string)s.Clone());
