@@ -189,7 +189,7 @@ namespace DralaLin.Code.Database
 					if(etr.IsEnum){
 						Enumerator e=new Enumerator(dt.TableName);
 						DataTable filled=FillTable(dt);
-						e.EnumeratorType=CheckEnumType(dt, etr.IntIndex);
+						e.EnumeratorType=CheckEnumType(filled, etr.IntIndex);
 						// The name column is whichever of the two columns is not the integer one.
 						int sndx=(etr.IntIndex==0?1:0);
 						foreach(DataRow dr in filled.Rows){
