@@ -176,15 +176,15 @@ namespace DralaLin.Code.Database
 							return string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Jet OLEDB:Database Password={1};", dbs.Database, dbs.Password);
 						}
 					case DatabaseType.MySQL:
-						return string.Format("Provider=MySQLProv;Data Source={0};User Id={1};Password={2};", dbs.Server, dbs.User, dbs.Password);
+						return string.Format("Provider=MySQLProv;Data Source={0};User Id={1};Password={2};", dbs.Server ?? dbs.Database, dbs.User, dbs.Password);
 					case DatabaseType.Oracle:
 						if (dbs.Password == null)
 						{
-							return string.Format("Provider=OraOLEDB.Oracle;Data Source={0};OSAuthent=1;", dbs.Server);
+							return string.Format("Provider=OraOLEDB.Oracle;Data Source={0};OSAuthent=1;", dbs.Server ?? dbs.Database);
 						}
 						else
 						{
-							return string.Format("Provider=msdaora;Data Source={0};User Id={1};Password={2};", dbs.Server, dbs.User, dbs.Password);
+							return string.Format("Provider=msdaora;Data Source={0};User Id={1};Password={2};", dbs.Server ?? dbs.Database, dbs.User, dbs.Password);
 						}
 					case DatabaseType.SQL:
 						if (dbs.Port != 0)
