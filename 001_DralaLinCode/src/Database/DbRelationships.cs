@@ -98,16 +98,18 @@ namespace DralaLin.Code.Database
 		/// <returns></returns>
 		public static DataSet GetSchema(string oledbs)
 		{
-			OleDbConnection cn = new OleDbConnection(oledbs);
-			DataSet ds = new DataSet("Infered");
-			// Relations run first so that tables already loaded through foreign keys are skipped
-			// by GetOthers.
-			if (InferRelationships)
+			using (OleDbConnection cn = new OleDbConnection(oledbs))
 			{
-				InferRelations(ds, cn);
+				DataSet ds = new DataSet("Infered");
+				// Relations run first so that tables already loaded through foreign keys are skipped
+				// by GetOthers.
+				if (InferRelationships)
+				{
+					InferRelations(ds, cn);
+				}
+				GetOthers(ds, cn);
+				return ds;
 			}
-			GetOthers(ds, cn);
-			return ds;
 		}
 
 
@@ -164,12 +166,16 @@ namespace DralaLin.Code.Database
 			DataTable dt = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, oricols);
 			foreach (DataRow dr in dt.Rows)
 			{
+				if (Convert.ToInt32(dr["ORDINAL"]) != 1)
+				{
+					continue;
+				}
 				string pktablename = dr["PK_TABLE_NAME"].ToString();
 				string fktablename = dr["FK_TABLE_NAME"].ToString();
 				string pkcolumnname = dr["PK_COLUMN_NAME"].ToString();
 				string fkcolumnname = dr["FK_COLUMN_NAME"].ToString();
-				// The name includes both columns, so each column pair of a composite key becomes
-				// its own relation.
+				// The name includes the first column pair; all column pairs of a composite key
+				// are gathered into one relation.
 				string relationname = fktablename + "." + fkcolumnname + " references " + pktablename + "." + pkcolumnname;
 				bool pkok = CreateAndFillSchema(ds, adp, pktablename);
 				bool fkok = CreateAndFillSchema(ds, adp, fktablename);
@@ -182,9 +188,26 @@ namespace DralaLin.Code.Database
 						// is skipped.
 						try
 						{
-							DataColumn pkc = ds.Tables[pktablename].Columns[pkcolumnname];
-							DataColumn fkc = ds.Tables[fktablename].Columns[fkcolumnname];
-							ds.Relations.Add(relationname, pkc, fkc);
+							int count = 0;
+							foreach (DataRow r in dt.Rows)
+							{
+								if (SameKey(r, dr))
+								{
+									count++;
+								}
+							}
+							DataColumn[] pkcs = new DataColumn[count];
+							DataColumn[] fkcs = new DataColumn[count];
+							foreach (DataRow r in dt.Rows)
+							{
+								if (SameKey(r, dr))
+								{
+									int i = Convert.ToInt32(r["ORDINAL"]) - 1;
+									pkcs[i] = ds.Tables[pktablename].Columns[r["PK_COLUMN_NAME"].ToString()];
+									fkcs[i] = ds.Tables[fktablename].Columns[r["FK_COLUMN_NAME"].ToString()];
+								}
+							}
+							ds.Relations.Add(relationname, pkcs, fkcs);
 						}
 						catch (Exception ex)
 						{
@@ -193,6 +216,15 @@ namespace DralaLin.Code.Database
 					}
 				}
 			}
+		}
+
+
+		private static bool SameKey(DataRow a, DataRow b)
+		{
+			return a["FK_NAME"].ToString() == b["FK_NAME"].ToString()
+				&& a["FK_TABLE_SCHEMA"].ToString() == b["FK_TABLE_SCHEMA"].ToString()
+				&& a["FK_TABLE_NAME"].ToString() == b["FK_TABLE_NAME"].ToString()
+				&& a["PK_TABLE_NAME"].ToString() == b["PK_TABLE_NAME"].ToString();
 		}
 
 
