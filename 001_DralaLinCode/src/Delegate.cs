@@ -121,9 +121,14 @@ namespace DralaLin.Code
 		
 		public override bool Equals(object obj)
 		{
-			// Passing null or a non-Delegate throws NullReferenceException, because d is used
-			// without a check. The name is not compared.
+			// Returns false for null or a non-Delegate. The name is compared as well.
 			Delegate d = obj as Delegate;
+
+			if(d == null)
+				return false;
+
+			if(!string.Equals(Name, d.Name))
+				return false;
 
 			if(!type.Equals(d.Type))
 				return false;
