@@ -22,7 +22,10 @@ namespace DralaLin.Code.Generation
 		public CodeGenManager(ICodeRenderer renderer, ICodeBuilder builder, ICodeTransformer transformer) : this(renderer, builder)
 		{
 			this.transformer = transformer;
-			transformer.Progress += pah;
+			if (transformer != null)
+			{
+				transformer.Progress += pah;
+			}
 		}
 
 		/// <summary>
@@ -111,7 +114,10 @@ namespace DralaLin.Code.Generation
 				}
 				transformer = value;
 				dirty = true;
-				transformer.Progress += pah;
+				if (transformer != null)
+				{
+					transformer.Progress += pah;
+				}
 			}
 		}
 
