@@ -20,7 +20,7 @@ namespace DralaLin.Code.Html {
 			// the default C# colouring below.
 			LanguageDescription = new LanguageDescription("Plain text", "", false);
 		}
-		public HtmlCodeGenerator(SourcePack code) {
+		public HtmlCodeGenerator(SourcePack code) : this() {
 			this.Code = code;
 		}
 		public HtmlCodeGenerator(SourcePack code, HtmlGeneratorType type) : this(code) {
