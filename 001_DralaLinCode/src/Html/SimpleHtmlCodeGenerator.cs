@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Text;
+using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -269,15 +270,12 @@ namespace DralaLin.Code.Html {
 			target.Code = sb.ToString();
 			if (compact) {
 				FireEvent(max, max, "Compacting HTML...");
-				// Comment spans are not stripped, but every "</span>" is, so in compact mode their
-				// text loses its closing tags.
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}Operator\">", lang.FileExtension), string.Empty);
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}KeyWord\">", lang.FileExtension), string.Empty);
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}Special\">", lang.FileExtension), string.Empty);
-				target.Code = target.Code.Replace("</span>", string.Empty);
-				// Tabs become two non-breaking spaces; this also changes the tabs that indent the
-				// markup itself.
-				target.Code = target.Code.Replace("\t", "&nbsp;&nbsp;");
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Operator\">([^<]*)</span>", "$1");
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "KeyWord\">([^<]*)</span>", "$1");
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Special\">([^<]*)</span>", "$1");
+				// Comment and number spans keep both their opening and closing tags.
+				// Tabs become two plain spaces, which pre keeps.
+				target.Code = target.Code.Replace("\t", "  ");
 			}
 			FireEvent(max, 0, "HTML Generation complete.");
 			SourcePacks packs = new SourcePacks();
@@ -286,9 +284,10 @@ namespace DralaLin.Code.Html {
 		}
 
 		/// <summary>
-		/// Only angle brackets are escaped; "&amp;" passes through unchanged.
+		/// Ampersands and angle brackets are escaped.
 		/// </summary>
 		private string Clean(string text) {
+			text = text.Replace("&", "&amp;");
 			text = text.Replace("<", "&lt;");
 			text = text.Replace(">", "&gt;");
 			return text;
