@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Text;
+using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -250,13 +251,11 @@ namespace DralaLin.Code.Html {
 			target.Code = sb.ToString();
 			if (compact) {
 				FireEvent(max, max, "Compacting HTML...");
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}Operator\">", lang.FileExtension), string.Empty);
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}KeyWord\">", lang.FileExtension), string.Empty);
-				target.Code = target.Code.Replace(string.Format("<span class=\"{0}Special\">", lang.FileExtension), string.Empty);
-				// Every closing tag goes, including those of comment and number spans, whose
-				// opening tags stay.
-				target.Code = target.Code.Replace("</span>", string.Empty);
-				// Unlike the simple layout, tabs here become two plain spaces, which pre keeps.
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Operator\">([^<]*)</span>", "$1");
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "KeyWord\">([^<]*)</span>", "$1");
+				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Special\">([^<]*)</span>", "$1");
+				// Comment and number spans keep both their opening and closing tags.
+				// Tabs become two plain spaces, which pre keeps.
 				target.Code = target.Code.Replace("\t", "  ");
 			}
 			FireEvent(max, 0, "HTML Generation complete.");
@@ -266,6 +265,7 @@ namespace DralaLin.Code.Html {
 		}
 
 		private string Clean(string text) {
+			text = text.Replace("&", "&amp;");
 			text = text.Replace("<", "&lt;");
 			text = text.Replace(">", "&gt;");
 			return text;
