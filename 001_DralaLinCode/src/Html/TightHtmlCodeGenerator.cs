@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -358,21 +359,20 @@ namespace DralaLin.Code.Html {
             }
 
             ret.Code = html.ToString();
-            // Tabs are replaced before runs of four spaces. Reversing the order would still expand
-            // both, but this way each tab and each four spaces end up as four non-breaking spaces.
-            // The layout indentation of the page template is converted as well.
-            ret.Code = ret.Code.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
+            // Tabs in the code were already expanded by Clean, so the remaining tabs are the layout
+            // indentation of the page template; they are dropped. Each run of four spaces ends up
+            // as four non-breaking spaces.
+            ret.Code = ret.Code.Replace("\t", string.Empty);
             ret.Code = ret.Code.Replace("    ", "&nbsp;&nbsp;&nbsp;&nbsp;");
 
             if(compact) {
                 FireEvent(timeMax, timeMax, "Compacting HTML...");
-                // Compacting removes the operator, keyword and special opening tags along with
-                // every closing tag. After that, four non-breaking spaces become two, so the
-                // indentation is halved.
-                ret.Code = ret.Code.Replace(string.Format("<span class=\"{0}Operator\">", lang.FileExtension), string.Empty);
-                ret.Code = ret.Code.Replace(string.Format("<span class=\"{0}KeyWord\">", lang.FileExtension), string.Empty);
-                ret.Code = ret.Code.Replace(string.Format("<span class=\"{0}Special\">", lang.FileExtension), string.Empty);
-                ret.Code = ret.Code.Replace("</span>", string.Empty);
+                // Compacting unwraps the operator, keyword and special spans; comment and number
+                // spans keep both their tags. After that, four non-breaking spaces become two, so
+                // the indentation is halved.
+                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Operator\">([^<]*)</span>", "$1");
+                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "KeyWord\">([^<]*)</span>", "$1");
+                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Special\">([^<]*)</span>", "$1");
                 ret.Code = ret.Code.Replace("&nbsp;&nbsp;&nbsp;&nbsp;", "&nbsp;&nbsp;");
                 ret.Code = ret.Code.Replace("\t", "&nbsp;&nbsp;");
             }
@@ -385,11 +385,12 @@ namespace DralaLin.Code.Html {
         }
 
         /// <summary>
-        /// Escapes angle brackets and turns tabs into four non-breaking spaces. Each newline
+        /// Escapes ampersands and angle brackets and turns tabs into four non-breaking spaces. Each newline
         /// becomes "&lt;br&gt;" followed by the newline, so line breaks survive inside the code
         /// element.
         /// </summary>
         private string Clean(string text) {
+            text = text.Replace("&", "&amp;");
             text = text.Replace("<", "&lt;");
             text = text.Replace(">", "&gt;");
             text = text.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
