@@ -355,10 +355,14 @@ namespace DralaLin.Code.Java
 				{
 					buf.Append(string.Format("({0})", ev.Value.ToString()));
 				}
-				// Constants are separated by commas with none after the last one.
+				// Constants are separated by commas; the last one ends with a semicolon when members follow.
 				if (++n < en.Values.Count)
 				{
 					buf.Append(",");
+				}
+				else if (en.Parent != PrimativeType.String || en.HasAllValues())
+				{
+					buf.Append(";");
 				}
 				buf.Append("\r\n");
 			}
@@ -371,7 +375,7 @@ namespace DralaLin.Code.Java
 				buf.Append(GetBrace(nesting + 1));
 				buf.AppendFormat("{0}return value;\r\n", LineStart(nesting + 2));
 				buf.AppendFormat("{0}}}\r\n\r\n", LineStart(nesting + 1));
-				buf.AppendFormat("{0}public {1}({2} value)", LineStart(nesting + 1), en.Name, RenderPrimative(en.Parent));
+				buf.AppendFormat("{0}private {1}({2} value)", LineStart(nesting + 1), en.Name, RenderPrimative(en.Parent));
 				buf.Append(GetBrace(nesting + 1));
 				buf.AppendFormat("{0}this.value = value;\r\n", LineStart(nesting + 2));
 				buf.AppendFormat("{0}}}\r\n", LineStart(nesting + 1));
