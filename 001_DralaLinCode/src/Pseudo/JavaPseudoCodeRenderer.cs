@@ -26,6 +26,9 @@ namespace DralaLin.Code.Pseudo
 		public override string Render()
 		{
 			StringBuilder s = new StringBuilder();
+			s.Append("package ");
+			s.Append(pseudocode.NameSpace);
+			s.Append(";\r\n\r\n");
 			foreach ( string import in pseudocode.Imports )
 			{
 				s.Append("import ");
@@ -33,9 +36,6 @@ namespace DralaLin.Code.Pseudo
 				s.Append(";\r\n");
 			}
 			s.Append("\r\n");
-			s.Append("package ");
-			s.Append(pseudocode.NameSpace);
-			s.Append("\r\n\r\n");
 			
 			bool first = true;
 			foreach ( PseudoEnum pe in pseudocode.PseudoEnums )
@@ -310,13 +310,13 @@ namespace DralaLin.Code.Pseudo
 							
 							s.Append("\t");
 							s.Append(mods);
-							s.Append("int setIndexed(");
+							s.Append("void setIndexed(int ndx, ");
 							s.Append(pp.Type);
-							s.Append(" ndx)");
+							s.Append(" val)");
 
 							if ( !abstractp )
 							{
-								s.Append(" {\r\n\t\treturn null;\r\n\t}");
+								s.Append(" {\r\n\t}");
 							}
 							else
 								s.Append(";");
@@ -480,7 +480,7 @@ namespace DralaLin.Code.Pseudo
 						result.Append("");
 						break;
 					case PseudoModifier.New:
-						result.Append("new ");
+						result.Append("");
 						break;
 					case PseudoModifier.Override:
 						result.Append("");
@@ -495,13 +495,13 @@ namespace DralaLin.Code.Pseudo
 						result.Append("public ");
 						break;
 					case PseudoModifier.Sealed:
-						result.Append("sealed ");
+						result.Append("final ");
 						break;
 					case PseudoModifier.Static:
 						result.Append("static ");
 						break;
 					case PseudoModifier.Const:
-						result.Append("const ");
+						result.Append("final ");
 						break;
 					case PseudoModifier.ReadOnly:
 						result.Append("");
@@ -515,7 +515,7 @@ namespace DralaLin.Code.Pseudo
 		}
 		
 		/// <summary>
-		/// Same mapping as the member version except that New emits nothing at type level.
+		/// Same mapping as the member version except that Const gives "const " at type level.
 		/// </summary>
 		private string GetModifiers( StringCollection mods )
 		{
@@ -545,7 +545,7 @@ namespace DralaLin.Code.Pseudo
 						result.Append("public ");
 						break;
 					case PseudoModifier.Sealed:
-						result.Append("sealed ");
+						result.Append("final ");
 						break;
 					case PseudoModifier.Protected:
 						result.Append("protected ");
