@@ -17,6 +17,13 @@ namespace DralaLin.Code.Pseudo
 			PseudoCode PC = pc.Clone() as PseudoCode;
 
 			StringCollection inames = new StringCollection();
+			foreach(PseudoType it in PC.PseudoTypes)
+			{
+				if(it.Flavor == PseudoTypeFlavor.Interface)
+				{
+					inames.Add(it.Name);
+				}
+			}
 			foreach(PseudoType pt in PC.PseudoTypes)
 			{
 				if(pt.Flavor == PseudoTypeFlavor.Class)
@@ -35,9 +42,8 @@ namespace DralaLin.Code.Pseudo
 					{
 						if(!(pt is PseudoCollection))
 						{
-							// The check only sees interfaces that come earlier in the list, so a
-							// class listed before a matching interface is still converted to an
-							// interface.
+							// The check sees every interface in the list, so a class with a
+							// matching interface is not converted to an interface.
 							if(!InList("I" + pt.Name, inames))
 							{
 								pt.Flavor = PseudoTypeFlavor.Interface;
@@ -100,7 +106,7 @@ namespace DralaLin.Code.Pseudo
 					{
 						PTS.Add(pt);
 					}
-					if(pt is PseudoCollection)
+					else if(pt is PseudoCollection)
 					{
 						PTS.Add(pt);
 					}
