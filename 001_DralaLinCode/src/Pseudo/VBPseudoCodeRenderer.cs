@@ -552,7 +552,7 @@ namespace DralaLin.Code.Pseudo
 						}
 
 					}
-					if (type.Events.Count > 0 || type.Properties.Count > 0 || type.Methods.Count > 0) {
+					if (type.Events.Count > 0 || type.Properties.Count > 0 || type.Methods.Count > 0 || (type.Flavor != PseudoTypeFlavor.Interface && type.Constructors.Count > 0)) {
 						buffer.Append("\r\n");
 					}
 					buffer.Append("\t" + "End ");
