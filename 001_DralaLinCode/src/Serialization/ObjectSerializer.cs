@@ -122,9 +122,10 @@ namespace DralaLin.Code.Serialization{
 				return cs.Deserialize(xml);
 			} catch {}
 			
-			// On failure a new Package is returned whatever type was asked for, so callers casting
-			// to that type get an InvalidCastException.
-			return new Package();
+			// On failure a new instance is returned: a Package when the requested type accepts one,
+			// otherwise a new object of the requested type.
+			if (type.IsAssignableFrom(typeof(Package))) {return new Package();}
+			return Activator.CreateInstance(type, true);
 
 		}
 
