@@ -17,6 +17,7 @@ namespace DralaLin.Code.Sql
 	{
 		private StringCollection tablenames;
 		private StringCollection createlist;
+		private bool packagerender;
 
 		#region Default properties.
 
@@ -78,8 +79,16 @@ namespace DralaLin.Code.Sql
 			// IsCollection decides from this table whether a property becomes a link table.
 			foreach (Namespace ns in pkg.Namespaces)
 				FillCollections(ns);
-			foreach (Namespace ns in pkg.Namespaces)
-				packs.Add(RenderByNamespace(ns));
+			packagerender = true;
+			try
+			{
+				foreach (Namespace ns in pkg.Namespaces)
+					packs.Add(RenderByNamespace(ns));
+			}
+			finally
+			{
+				packagerender = false;
+			}
 
 			SourcePack pack= new SourcePack(pkg.Name == null ? "Package" : pkg.Name);
 			
@@ -100,9 +109,12 @@ namespace DralaLin.Code.Sql
 		// Renders a single source pack from a namespace.
 		protected override SourcePack RenderByNamespace(Namespace ns)
 		{
-			tablenames = new StringCollection();
-			createlist = new StringCollection();
-			collections = new Hashtable();
+			if (!packagerender)
+			{
+				tablenames = new StringCollection();
+				createlist = new StringCollection();
+				collections = new Hashtable();
+			}
 
 			FillCollections(ns);
 			SourcePack nspk = new SourcePack(ns.Name);
@@ -337,7 +349,7 @@ namespace DralaLin.Code.Sql
 			}
 			if (type.IndexOf(".") > -1)
 			{
-				type.Replace(".", "_");
+				type = type.Replace(".", "_");
 			}
 			return type;
 		}
@@ -379,7 +391,7 @@ namespace DralaLin.Code.Sql
 				if (IsCollection(p))
 				{
 					if (!collectionproperties.Contains(p.Name))
-						collectionproperties.Add(p.Name, SafeTypeName(p.Type));
+						collectionproperties.Add(p.Name, p.Type);
 				}
 				else if (p.Array)
 				{
@@ -406,7 +418,7 @@ namespace DralaLin.Code.Sql
 						propname=p.Name.ToLower()+"_id";
 						proptype="int";
 						if (!classproperties.Contains(p.Name))
-							classproperties.Add(p.Name, p.Type);
+							classproperties.Add(p.Name, SafeTypeName(p.Type));
 					}
 					buffer.AppendFormat(
 						"{3}{0} {1} {2}",
@@ -553,9 +565,9 @@ namespace DralaLin.Code.Sql
 				case "ushort":
 				case "system.uint16": return "smallint";
 				case "double":
-				case "system.double": return "real";
+				case "system.double": return "float";
 				case "float":
-				case "system.single": return "float";
+				case "system.single": return "real";
 				case "decimal":
 				case "system.decimal": return "decimal";
 				case "datetime":
