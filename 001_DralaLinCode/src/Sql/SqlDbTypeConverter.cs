@@ -38,7 +38,7 @@ namespace DralaLin.Code.Sql
 				return "bigint";
 
 			else if (datatype == typeof(byte[]))
-				return "binary";
+				return "varbinary(max)";
 
 			else if (datatype == typeof(bool))
 				return "bit";
