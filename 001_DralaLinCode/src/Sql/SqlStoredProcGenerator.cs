@@ -192,9 +192,9 @@ namespace DralaLin.Code.Sql
 					
 				}
 				
-				// A primary key column is left out of the parameters only when the table has an
-				// identity column, since the server fills that value itself.
-				if(!infkey || !ident)
+				// An identity column is left out of the parameters, since the server fills that
+				// value itself.
+				if(!dc.AutoIncrement)
 				{
 					if (!first)
 					{	sb.Append(", \r\n");}
@@ -202,7 +202,7 @@ namespace DralaLin.Code.Sql
 					// Only varchar gets a length. Other sized types, such as nchar, are declared
 					// with no length.
 					if (dataType.Equals("varchar"))
-						dataType = dataType + " (" + dc.MaxLength + ")";
+						dataType = dataType + " (" + (dc.MaxLength < 0 ? "max" : dc.MaxLength.ToString()) + ")";
 					// The brackets added around keyword names are removed so parameter names stay
 					// valid identifiers.
 					sb.AppendFormat("@{0} {1}", dc.ColumnName.Replace("[","").Replace("]",""), dataType);
@@ -226,7 +226,7 @@ namespace DralaLin.Code.Sql
 						infkey = true;
 				}
 
-				if (!infkey || (!ident))
+				if (!dc.AutoIncrement)
 				{
 					if (!first)
 					{
@@ -250,7 +250,7 @@ namespace DralaLin.Code.Sql
 						infkey = true;
 				}
 
-				if (!infkey || (!ident) )
+				if (!dc.AutoIncrement)
 				{
 					if (!first)
 					{
@@ -290,7 +290,7 @@ namespace DralaLin.Code.Sql
 				{	sb.Append(", \r\n");}
 				string dataType = SqlDbTypeConverter.GetDbDataType(dc);
 				if (dataType.Equals("varchar"))
-					dataType = dataType + " (" + dc.MaxLength + ")";
+					dataType = dataType + " (" + (dc.MaxLength < 0 ? "max" : dc.MaxLength.ToString()) + ")";
 				sb.AppendFormat("@{0} {1}", dc.ColumnName.Replace("[","").Replace("]",""), dataType);
 					
 				first = false;
@@ -311,7 +311,7 @@ namespace DralaLin.Code.Sql
 						infkey = true;
 				}
 
-				if (!infkey)
+				if (!infkey && !dc.AutoIncrement)
 				{
 					if (!first)
 					{
@@ -322,9 +322,11 @@ namespace DralaLin.Code.Sql
 				}
 			}
 			sb.Append("\r\n");
-			// Only the first primary key column is used in the where clause, so a table with a
-			// composite key gets a filter that is too broad.
-			sb.AppendFormat("\t\twhere {0} = @{1}\r\n", tbl.PrimaryKey[0].ColumnName, tbl.PrimaryKey[0].ColumnName.Replace("[","").Replace("]",""));
+			// Every primary key column is used in the where clause, so only the target row is
+			// updated.
+			for(int i = 0; i < tbl.PrimaryKey.Length; i++)
+				sb.AppendFormat(i == 0 ? "\t\twhere {0} = @{1}" : " and {0} = @{1}", tbl.PrimaryKey[i].ColumnName, tbl.PrimaryKey[i].ColumnName.Replace("[","").Replace("]",""));
+			sb.Append("\r\n");
 			sb.Append("return @@ROWCOUNT\r\n");
 			sb.Append("GO");
 			return sb.ToString();
