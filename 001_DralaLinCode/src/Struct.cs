@@ -348,8 +348,8 @@ namespace DralaLin.Code
 		/// <param name="ntr">The <see cref="Interface"/> containing the members to copy.</param>
 		public void Implement( Interface ntr )
 		{
-			// Members are cloned but their Container is left as the clone gives it, not set to
-			// this struct. Nothing is checked for duplicates, so calling this twice adds every
+			// Members are cloned, and adding them to this struct's collections makes it their
+			// Container. Nothing is checked for duplicates, so calling this twice adds every
 			// member twice.
 			foreach( Event e in ntr.Events )
 			{
