@@ -31,7 +31,7 @@ namespace DralaLin.Code.Utilities
 		string IndentCode( string code )
 		{
 			// Remove any leading white spaces
-			string result = System.Text.RegularExpressions.Regex.Replace( code, @"^(?:[ |\t])+", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline );
+			string result = System.Text.RegularExpressions.Regex.Replace( code, @"^(?:[ \t])+", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline );
 
 			int cc = 0;
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
