@@ -430,11 +430,13 @@ namespace DralaLin.Code.Utilities
 
 			if (this.modules.Count > 0)
 			{
-				// All modules share a single /addmodule switch, each one added after a space.
+				// All modules share a single /addmodule switch, separated by semicolons.
 				sb.Append(" /addmodule:");
+				string separator = "";
 				foreach (string module in modules)
 				{
-					sb.Append(" " + module);
+					sb.Append(separator + "\"" + module + "\"");
+					separator = ";";
 				}
 			}
 
@@ -457,7 +459,7 @@ namespace DralaLin.Code.Utilities
 			{
 				// With debugging on, both switches are emitted, and the second chooses the format
 				// from DebugFull.
-				sb.Append(" /debug:+");
+				sb.Append(" /debug+");
 				sb.Append(" /debug:" + ((debugfull) ? "full" : "pdbonly"));
 			}
 			if (this.optimize)
