@@ -259,7 +259,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in en.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in en.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(en.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -294,7 +294,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in del.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in del.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(del.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -322,7 +322,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in ntf.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in ntf.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(ntf.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -365,7 +365,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in cls.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in cls.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(cls.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -446,7 +446,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in str.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in str.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(str.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -543,7 +543,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in ctor.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in ctor.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(ctor.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -576,14 +576,13 @@ namespace DralaLin.Code.VBNet
 				Class c = (mc as Class);
 				foreach(Field f in c.Fields) {
 					// Each constructor parameter is matched to a field either by the same name or
-					// by the field name with a leading underscore. The second form assigns through
-					// "p_" plus the parameter name. Fields are always declared as "p_" plus the
-					// field name, so that target differs from the declared field "p__name".
+					// by the field name with a leading underscore. Both forms assign through
+					// "p_" plus the field name, the same way fields are declared.
 					foreach(Parameter p in ctor.Parameters) {
 						if(p.Name.Equals(f.Name))
 							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 						else if(f.Name.Equals("_"+p.Name))
-							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), p.Name, p.Name);
+							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 					}
 				}
 
@@ -595,7 +594,7 @@ namespace DralaLin.Code.VBNet
 						if(p.Name.Equals(f.Name))
 							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 						else if(f.Name.Equals("_"+p.Name))
-							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), p.Name, p.Name);
+							source.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 					}
 				}
 
@@ -612,7 +611,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in vnt.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in vnt.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 
 			string[] vmods = RenderVisibilityModifiers(vnt.VisibilityModifiers);
@@ -639,7 +638,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in fld.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in fld.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(fld.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -671,7 +670,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in ndr.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in ndr.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(ndr.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -711,7 +710,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in mth.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in mth.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(mth.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -757,7 +756,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in prp.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in prp.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(prp.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -775,8 +774,8 @@ namespace DralaLin.Code.VBNet
 			// WriteOnly. With neither, no modifier and no accessors are written.
 			if(prp.Get && !prp.Set) source.Append("ReadOnly ");
 			else if(prp.Set && !prp.Get) source.Append("WriteOnly ");
-			// Setter parameters and indexers keep the plain element type even when the property
-			// type becomes List(Of T), so the two can differ.
+			// With ArrayToGenericList on, an array property is typed List(Of T); the Set
+			// parameter below uses the same type as the property.
 			if(uparray && prp.Array)
 				source.AppendFormat("Property {0}() As List(Of {1})\r\n", prp.Name, RenderTypeName(prp.Type));
 			else source.AppendFormat("Property {0}() As {1}{2}\r\n", prp.Name, RenderTypeName(prp.Type), (prp.Array)?"()":string.Empty);
@@ -790,7 +789,7 @@ namespace DralaLin.Code.VBNet
 				source.Append(LineStart(nesting + 1) + "End Get\r\n");
 			}
 			if(prp.Set) {
-				source.Append(LineStart(nesting + 1) + "Set(ByVal Value As " + RenderTypeName(prp.Type) + ")\r\n");
+				source.Append(LineStart(nesting + 1) + "Set(ByVal Value As " + ((uparray && prp.Array)?"List(Of " + RenderTypeName(prp.Type) + ")":RenderTypeName(prp.Type) + (prp.Array?"()":string.Empty)) + ")\r\n");
 				source.Append(LineStart(nesting + 2) + field + " = Value\r\n");
 				source.Append(LineStart(nesting + 1) + "End Set\r\n");
 			}
@@ -801,8 +800,8 @@ namespace DralaLin.Code.VBNet
 		protected override string RenderParameter(Parameter p)
 		{
 			StringBuilder	source	= new StringBuilder();
-			// An Out parameter gets no ByRef or ByVal, so VB treats it as ByVal.
-			if(p.ParameterModifier == ParameterModifier.Ref) source.Append("ByRef ");
+			// An Out parameter is written as ByRef, since VB has no out modifier.
+			if(p.ParameterModifier == ParameterModifier.Ref || p.ParameterModifier == ParameterModifier.Out) source.Append("ByRef ");
 			if(p.ParameterModifier == ParameterModifier.Value) source.Append("ByVal ");
 			if(p.Params) source.Append("ParamArray ");
 			source.Append(p.Name);
@@ -822,7 +821,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in ndr.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in ndr.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(ndr.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -844,7 +843,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in mth.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in mth.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(mth.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -870,7 +869,7 @@ namespace DralaLin.Code.VBNet
 			foreach(string comment in prp.Comments)
 				source.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach(string attribute in prp.Attributes)
-				source.Append(String.Format("{1}<{0}>_\r\n", attribute, LineStart(nesting)));
+				source.Append(String.Format("{1}<{0}> _\r\n", attribute, LineStart(nesting)));
 			source.Append(LineStart(nesting));
 			string[] vmods = RenderVisibilityModifiers(prp.VisibilityModifiers);
 			foreach(string vmod in vmods)
@@ -938,8 +937,8 @@ namespace DralaLin.Code.VBNet
 				if(tc.Name.Equals(type)) {
 					// Collections always become generic lists of their element type. For example,
 					// a collection "OrderCollection" of type "Order" becomes "List(Of Order)". The
-					// element type is not run through the keyword mapping, so "int" stays "int".
-					return "List(Of "+tc.Type+")";
+					// element type is run through the keyword mapping, so "int" becomes "Integer".
+					return "List(Of "+RenderTypeName(tc.Type)+")";
 				}
 			}
 			return type;
