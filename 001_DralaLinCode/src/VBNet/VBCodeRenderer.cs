@@ -68,7 +68,7 @@ namespace DralaLin.Code.VBNet
 				bool first = true;
 				foreach (SourcePack sp2 in sps) {
 					if (!first)
-						sp2.Code += "\r\n\r\n";
+						sp.Code += "\r\n\r\n";
 					sp.Code += sp2.Code;
 					first = false;
 				}
@@ -145,6 +145,7 @@ namespace DralaLin.Code.VBNet
 			// non-standalone collection has had its own namespace header stripped. Moving this
 			// line after the collection loop would put collection code inside this namespace.
 			sb.Append("End Namespace");
+			first = false;
 
 			foreach (TypedCollection col in ns.Collections) {
 				FireProgress(total, ++count, "Rendering collection " + col.Name);
@@ -351,7 +352,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in en.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in en.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -401,7 +402,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in del.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in del.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -442,7 +443,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in ntf.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in ntf.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -521,7 +522,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in cls.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in cls.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -689,7 +690,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in str.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in str.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -843,7 +844,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in ctor.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in ctor.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -892,13 +893,13 @@ namespace DralaLin.Code.VBNet
 				// Emits an assignment for each field whose name equals a parameter name, or equals
 				// the parameter name with a leading underscore. The target always gets the "p_"
 				// prefix to match the names written by RenderField. For example, field "_size" and
-				// parameter "size" give "Me.p_size = size".
+				// parameter "size" give "Me.p__size = size".
 				foreach (Field f in c.Fields)
 					foreach (Parameter p in ctor.Parameters)
 						if (p.Name.Equals(f.Name))
 							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 						else if (f.Name.Equals("_" + p.Name))
-							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), p.Name, p.Name);
+							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 			} else if (mc is Struct) {
 				Struct str = mc as Struct;
 				foreach (Field f in str.Fields)
@@ -906,7 +907,7 @@ namespace DralaLin.Code.VBNet
 						if (p.Name.Equals(f.Name))
 							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 						else if (f.Name.Equals("_" + p.Name))
-							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), p.Name, p.Name);
+							sb.AppendFormat("{0}Me.p_{1} = {2}\r\n", LineStart(nesting+1), f.Name, p.Name);
 			}
 
 			// Close constructor declaration
@@ -922,7 +923,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in vnt.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in vnt.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -961,7 +962,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in fld.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in fld.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1005,7 +1006,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in ndr.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in ndr.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1067,7 +1068,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in mth.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in mth.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1126,7 +1127,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in prp.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in prp.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1173,7 +1174,7 @@ namespace DralaLin.Code.VBNet
 
 			// Render the set accessor if appropriate
 			if (prp.Set) {
-				sb.Append(LineStart(nesting+1) + "Set(ByVal Value As " + RenderTypeName(prp.Type) + ")\r\n");
+				sb.Append(LineStart(nesting+1) + "Set(ByVal Value As " + RenderTypeName(prp.Type) + (prp.Array?"()":String.Empty) + ")\r\n");
 				sb.Append(LineStart(nesting+2) + fldNm + " = Value\r\n");
 				sb.Append(LineStart(nesting+1) + "End Set\r\n");				
 			}
@@ -1187,8 +1188,8 @@ namespace DralaLin.Code.VBNet
 		protected override string RenderParameter(Parameter p)
 		{
 			StringBuilder sb = new StringBuilder();
-			// Out parameters get no modifier, so VB falls back to its default passing mode.
-			if (p.ParameterModifier == ParameterModifier.Ref)
+			// An Out parameter is written as ByRef, since VB has no out modifier.
+			if (p.ParameterModifier == ParameterModifier.Ref || p.ParameterModifier == ParameterModifier.Out)
 				sb.Append("ByRef ");
 			if (p.ParameterModifier == ParameterModifier.Value)
 				sb.Append("ByVal ");
@@ -1212,7 +1213,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in ndr.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in ndr.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1247,7 +1248,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in mth.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in mth.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 		
@@ -1290,7 +1291,7 @@ namespace DralaLin.Code.VBNet
 			foreach (string comment in prp.Comments)
 				sb.AppendFormat("{0}' {1}\r\n", LineStart(nesting), comment);
 			foreach (string attr in prp.Attributes)
-				sb.Append(String.Format("{1}<{0}>_\r\n", attr, LineStart(nesting)));
+				sb.Append(String.Format("{1}<{0}> _\r\n", attr, LineStart(nesting)));
 
 			sb.Append(LineStart(nesting));
 
@@ -1552,7 +1553,7 @@ namespace DralaLin.Code.VBNet
 				case PrimativeType.String:
 					return "String";
 				case PrimativeType.UInt:
-					return "Int";
+					return "Integer";
 				case PrimativeType.ULong:
 					return "Long";
 				case PrimativeType.UShort:
