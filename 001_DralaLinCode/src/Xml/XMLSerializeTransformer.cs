@@ -404,9 +404,9 @@ namespace DralaLin.Code.Xml
 				ttbl = GetCollections(ns);
 				foreach (string key in ttbl.Keys)
 				{
-					// Hashtable.Add throws if two namespaces declare a collection with the same
-					// name.
-					ret.Add(key, ttbl[key]);
+					// If two namespaces declare a collection with the same name, the later
+					// one is kept.
+					ret[key] = ttbl[key];
 				}
 			}
 			return ret;
