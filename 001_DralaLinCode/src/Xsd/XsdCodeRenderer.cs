@@ -64,13 +64,17 @@ namespace DralaLin.Code.Xsd
 				name = pkg.Name;
 			SourcePack sp = new SourcePack(name);
 			bool s = true;
-			// Namespace schemas are joined with a blank line between them, and none is added
-			// before the first.
+			// Namespace schemas are merged into one schema: each later schema drops its opening line
+			// and the earlier its closing tag, with blank lines between their bodies.
 			foreach (SourcePack s2 in list)
 			{
+				string code = s2.Code;
 				if (!s)
-					sp.Code += "\r\n\r\n";
-				sp.Code += s2.Code;
+				{
+					sp.Code = sp.Code.Substring(0, sp.Code.LastIndexOf("</xs:schema>")) + "\r\n";
+					code = code.Substring(code.IndexOf("\r\n") + 2);
+				}
+				sp.Code += code;
 				s = false;
 			}
 			sp.LanguageDescription = LanguageDescription.XML;
@@ -293,7 +297,7 @@ namespace DralaLin.Code.Xsd
 			// to decide whether to write it.
 			if (mc == null || !IsXmlRoot(mc))
 				return string.Empty;
-			return string.Format(@"{1}<xs:element name=""{0}"" type=""{0}"" />", GetXmlName(mc), LineStart(1));
+			return string.Format(@"{1}<xs:element name=""{0}"" type=""{2}"" />", GetXmlName(mc), LineStart(1), mc.Name);
 		}
 
 		private bool IsXmlRoot(MemberContainer mc)
@@ -324,12 +328,12 @@ namespace DralaLin.Code.Xsd
 
 		private bool IsXmlArray(Property p)
 		{
-			// Unlike the other checks, this does not test Attributes for null. It is only reached
-			// for properties from GetElements, and those have Attributes whenever they carry an
-			// Xml attribute.
-			foreach (string att in p.Attributes)
-				if (att.StartsWith("XmlArray"))
-					return true;
+			// Like the other checks, this tests Attributes for null, since properties from
+			// GetElements may carry no attributes at all.
+			if (p.Attributes != null)
+				foreach (string att in p.Attributes)
+					if (att.StartsWith("XmlArray"))
+						return true;
 			return false;
 		}
 
@@ -413,9 +417,9 @@ namespace DralaLin.Code.Xsd
 				if (IsXmlArray(p))
 				{
 					sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{1}\" minOccurs=\"0\" />\r\n", LineStart(3), GetXmlName(p));
-					// Hashtable.Add throws ArgumentException if two array properties in the same
-					// container share an item type.
-					hs.Add(GetArrayType(p), GetXmlName(p));
+					// Keyed by wrapper name, so array properties in the same container may share
+					// an item type.
+					hs[GetXmlName(p)] = GetArrayType(p);
 				}
 				else
 					sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{2}\" minOccurs=\"{3}\" maxOccurs=\"{4}\" />\r\n", LineStart(3), GetXmlName(p), GetXmlType(p.Type), p.Array ? "0" : "1", p.Array ? "unbounded" : "1");
@@ -428,11 +432,12 @@ namespace DralaLin.Code.Xsd
 				sb.AppendFormat("{0}<xs:attribute name=\"{1}\" type=\"{2}\" use=\"{3}\" />\r\n", LineStart(2), GetXmlName(p), GetXmlType(p.Type), attribuse);
 			sb.AppendFormat("{0}</xs:complexType>", LineStart(1));
 			// One wrapper complex type per array item type, holding zero or more item elements.
-			foreach (string type in hs.Keys)
+			foreach (string name in hs.Keys)
 			{
-				sb.AppendFormat("\r\n{0}<xs:complexType name=\"{1}\">\r\n", LineStart(1), hs[type].ToString());
+				string type = hs[name].ToString();
+				sb.AppendFormat("\r\n{0}<xs:complexType name=\"{1}\">\r\n", LineStart(1), name);
 				sb.AppendFormat("{0}<xs:sequence>\r\n", LineStart(2));
-				sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{1}\" minOccurs=\"0\" maxOccurs=\"unbounded\" />\r\n", LineStart(3), type);
+				sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{2}\" minOccurs=\"0\" maxOccurs=\"unbounded\" />\r\n", LineStart(3), type, GetXmlType(type));
 				sb.AppendFormat("{0}</xs:sequence>\r\n", LineStart(2));
 				sb.AppendFormat("{0}</xs:complexType>", LineStart(1));
 			}
@@ -499,16 +504,16 @@ namespace DralaLin.Code.Xsd
 				foreach (string att in p.Attributes)
 				{
 					string ret = p.Name;
-					if (att.StartsWith("XmlAttribute"))
+					if (att.StartsWith("XmlAttribute(\""))
 					{
 						// The name is the text between the opening quote and the next quote. For
 						// example, XmlAttribute("id") yields "id". An attribute with no quoted
-						// name makes IndexOf return -1, and Substring then throws.
+						// name keeps the property name.
 						ret = att.Replace("XmlAttribute(\"", string.Empty);
 						ret = ret.Substring(0, ret.IndexOf("\""));
 						return ret;
 					}
-					if (att.StartsWith("XmlElement"))
+					if (att.StartsWith("XmlElement(\""))
 					{
 						ret = att.Replace("XmlElement(\"", string.Empty);
 						ret = ret.Substring(0, ret.IndexOf("\""));
@@ -561,6 +566,7 @@ namespace DralaLin.Code.Xsd
 					return @"xs:short";
 				case "byte":
 				case "system.byte":
+					return @"xs:unsignedByte";
 				case "sbyte":
 				case "system.sbyte":
 					return @"xs:byte";
@@ -613,9 +619,14 @@ namespace DralaLin.Code.Xsd
 			sb.Append(@"datetime|system.datetime|");
 			sb.Append(@"string|system.string|");
 			sb.Append(@"bool|boolean|system.boolean");
-			// The match is a substring search over the pipe-joined list, compared in lower case.
+			// The match is against whole names in the pipe-joined list, with or without the
+			// "system." prefix, compared in lower case.
 			// For example, "Int32" and "SYSTEM.STRING" both count as primitive.
-			return sb.ToString().IndexOf(type.ToLower()) > -1;
+			string t = type.ToLower();
+			foreach (string s in sb.ToString().Split('|'))
+				if (s == t || s == "system." + t)
+					return true;
+			return false;
 		}
 
 		private Properties GetElements(MemberContainer mc)
@@ -715,12 +726,16 @@ namespace DralaLin.Code.Xsd
 		{
 			StringBuilder sb = new StringBuilder();
 			if (standalone)
+			{
+				if (!IsPrimative(col.Type))
+					AddInclude(col.Type);
 				sb.Append(RenderHeading(col.Container));
-			// The collection is a complex type holding zero or more elements. Each element's name
-			// and type are both the item type name.
+			}
+			// The collection is a complex type holding zero or more elements. Each element is
+			// named after the item type and typed with its XSD type.
 			sb.AppendFormat("{0}<xs:complexType name=\"{1}\">\r\n", LineStart(1), col.Name);
 			sb.AppendFormat("{0}<xs:sequence>\r\n", LineStart(2));
-			sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{1}\" minOccurs=\"0\" maxOccurs=\"unbounded\"/>\r\n", LineStart(3), col.Type);
+			sb.AppendFormat("{0}<xs:element name=\"{1}\" type=\"{2}\" minOccurs=\"0\" maxOccurs=\"unbounded\"/>\r\n", LineStart(3), col.Type, GetXmlType(col.Type));
 			sb.AppendFormat("{0}</xs:sequence>\r\n", LineStart(2));
 			sb.AppendFormat("{0}</xs:complexType>\r\n", LineStart(1));
 			if (standalone)
@@ -836,7 +851,7 @@ namespace DralaLin.Code.Xsd
 					// xs:string.
 					return @"xs:boolean";
 				case PrimativeType.Byte:
-					return @"xs:byte";
+					return @"xs:unsignedByte";
 				case PrimativeType.Char:
 					return @"xs:string";
 				case PrimativeType.Decimal:
