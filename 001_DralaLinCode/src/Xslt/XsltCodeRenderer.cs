@@ -212,11 +212,13 @@ namespace DralaLin.Code.Xslt
 		{
 			// The container's Name is overwritten in place, so the caller's package keeps the
 			// namespace name afterwards. Every namespace in that package is rendered, not only ns.
-			// Without a container, the new package holds no namespaces, so only the name reaches
-			// the template.
+			// Without a container, a new package holding only ns is rendered.
 			Package p = ns.Container;
 			if(p == null)
+			{
 				p = new Package();
+				p.Namespaces.Add(ns);
+			}
 			p.Name = ns.Name;
 			return RenderByPackage(p);
 		}
