@@ -243,7 +243,7 @@ namespace PseudoPad
 					FireMember("o ReturnType OperatorName();", 2, 10);
 					break;
 				case "Using":
-					FireType("u System;", 2, 7);
+					FireType("u System;", 2, 6);
 					break;
 				case "Namespace":
 					FireType("ns Namespace;", 3, 9);
