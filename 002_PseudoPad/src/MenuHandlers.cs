@@ -648,7 +648,7 @@ namespace PseudoPad
 						SourcePack pack = n.Tag as SourcePack;
 
 						// Check file.
-						if (File.Exists(frm.folderBrowserDialog1.SelectedPath + "\\" + pack.Name + "." + ext) && !overwriteall) 
+						if (pack != null && File.Exists(frm.folderBrowserDialog1.SelectedPath + "\\" + pack.Name + "." + ext) && !overwriteall) 
 						{
 							switch (MessageBox.Show(frm, pack.Name + "." + ext + " already exists.  Overwrite?", "File", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)) 
 							{
@@ -877,7 +877,7 @@ namespace PseudoPad
 				// Unform the code.
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
-				doc.LoadXml(frm.InputBox.Text);
+				doc.LoadXml(frm.CurrentEditor.Text);
 				// PreserveWhitespace is set after LoadXml, so whitespace text nodes read during
 				// the load are kept in OuterXml.
 				doc.PreserveWhitespace = false;
@@ -985,6 +985,7 @@ namespace PseudoPad
 			sb.Append("\t\t\t<tr><td>\r\n");
 			sb.Append("<pre><code>");
 			string s = frm.InputBox.Text;
+			s = s.Replace("&", "&amp;");
 			// Order matters: "</" is rewritten before "<" so a closing tag keeps its slash inside
 			// one operator span; done the other way round, the "<" rule would already have
 			// consumed it.
