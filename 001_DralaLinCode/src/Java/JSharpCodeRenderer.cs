@@ -373,15 +373,16 @@ namespace DralaLin.Code.Java
 			{
 				sb.Append(string.Format("{1}{0}", ev.Name, LineStart(nesting + 1)));
 				// An explicit value in parentheses is emitted when the enum is not sequential or
-				// every value is set. Line 356 tests the same condition, so each value with an
+				// every value is set. The test below the loop is the same, so each value with an
 				// argument has the field and constructor it needs; the two tests must stay
 				// identical.
 				if(en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
 					sb.Append(string.Format("({0})", ev.Value.ToString()));
-				// A comma separates values but does not follow the last one. For three values,
-				// only the first two get one.
+				// A comma separates values; the last one ends with a semicolon when members follow.
 				if(++cnt < en.Values.Count)
 					sb.Append(",");
+				else if(en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
+					sb.Append(";");
 				sb.Append("\r\n");
 			}
 			if(en.EnumeratorType != EnumeratorType.Normal || en.HasAllValues())
@@ -393,7 +394,7 @@ namespace DralaLin.Code.Java
 				sb.Append(GetBrace(nesting + 1));
 				sb.AppendFormat("{0}return value;\r\n", LineStart(nesting + 2));
 				sb.AppendFormat("{0}}}\r\n\r\n", LineStart(nesting+1));
-				sb.AppendFormat("{0}public {1}({2} value)", LineStart(nesting+1), en.Name, RenderPrimative(en.Parent));
+				sb.AppendFormat("{0}private {1}({2} value)", LineStart(nesting+1), en.Name, RenderPrimative(en.Parent));
 				sb.Append(GetBrace(nesting + 1));
 				sb.AppendFormat("{0}this.value = value;\r\n", LineStart(nesting + 2));
 				sb.AppendFormat("{0}}}\r\n", LineStart(nesting+1));
