@@ -103,6 +103,7 @@ namespace DralaLin.Code.Pseudo
 
 				// Angle brackets are replaced with single angle quotation marks, so the output
 				// displays them but is not the original character.
+				s = s.Replace("&", "&amp;");
 				s = s.Replace("<", "&lsaquo;");
 				s = s.Replace(">", "&rsaquo;");
 
