@@ -320,7 +320,7 @@ namespace DralaLin.Code.Xml
 		/// <summary>
 		/// The first attribute whose text starts with a known Xml prefix decides the name; for
 		/// example XmlElement("item") yields item. Text without a closing quote after the prefix
-		/// makes Substring throw.
+		/// makes Substring throw; an attribute with no quoted name keeps the property name.
 		/// </summary>
 		private string GetXmlName(Property p)
 		{
@@ -332,13 +332,13 @@ namespace DralaLin.Code.Xml
 					// XmlAttribute and XmlArrayItem are tested before their shorter prefixes
 					// XmlAttribute... and XmlArray, because StartsWith on the shorter one would
 					// also match them.
-					if(attName.StartsWith("XmlAttribute"))
+					if(attName.StartsWith("XmlAttribute(\""))
 					{
 						nt = attName.Replace("XmlAttribute(\"", string.Empty);
 						nt = nt.Substring(0, nt.IndexOf("\""));
 						return nt;
 					}
-					else if(attName.StartsWith("XmlElement"))
+					else if(attName.StartsWith("XmlElement(\""))
 					{
 						nt = attName.Replace("XmlElement(\"", string.Empty);
 						nt = nt.Substring(0, nt.IndexOf("\""));
@@ -433,8 +433,8 @@ namespace DralaLin.Code.Xml
 		}
 
 		/// <summary>
-		/// A substring test against the joined list, so any fragment such as "in" or "system" also
-		/// counts as primitive, and comparison ignores case.
+		/// A whole-name test against the joined list, with or without the "system." prefix;
+		/// comparison ignores case.
 		/// </summary>
 		private bool IsPrimative(string type)
 		{
@@ -451,7 +451,11 @@ namespace DralaLin.Code.Xml
 			pat.Append("string|system.string|");
 			pat.Append("bool|boolean|system.boolean");
 
-			return pat.ToString().IndexOf(type.ToLower()) > -1;
+			string t = type.ToLower();
+			foreach(string s in pat.ToString().Split('|'))
+				if(s == t || s == "system." + t)
+					return true;
+			return false;
 		}
 
 		/// <summary>
