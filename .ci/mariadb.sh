@@ -1,6 +1,6 @@
 #!/bin/bash
 # Installs (if missing) and starts the MariaDB server on this machine, and makes the small test
-# database that the Script Stored Procedures tests read through the DralaLin.Data stand-in.
+# databases that the Script Stored Procedures tests read through the DralaLin.Data stand-in.
 # Usage: bash .ci/mariadb.sh   (as root; run again at will: it starts the server only if it is down
 # and remakes the tables). The tests read PSEUDOPAD_DB_SERVER, _PORT, _NAME, _USER, _PASSWORD with
 # these values as defaults.
@@ -47,6 +47,17 @@ CREATE TABLE Invoice (
 CREATE TABLE AuditLog (
 	Message VARCHAR(200) NULL,
 	Created DATETIME NOT NULL
+);
+CREATE DATABASE IF NOT EXISTS pseudopad_keys;
+GRANT ALL ON pseudopad_keys.* TO '$DBUSER'@'127.0.0.1';
+USE pseudopad_keys;
+DROP TABLE IF EXISTS OrderLine;
+CREATE TABLE OrderLine (
+	OrderId INT NOT NULL,
+	LineNo INT NOT NULL,
+	RowId INT NOT NULL AUTO_INCREMENT UNIQUE,
+	Note VARCHAR(50) NULL,
+	PRIMARY KEY (OrderId, LineNo)
 );
 SQL
 echo "mariadb: database $DB ready for $DBUSER@127.0.0.1"

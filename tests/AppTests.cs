@@ -199,6 +199,11 @@ namespace Tests
 				form.mnuToolsUnFormatXML_Click(null, EventArgs.Empty);
 				Assert.Equal("<a><b x=\"1\">t</b><c /></a>", form.InputBox.Text);
 				Assert.Equal("a", form.treeView3.Nodes[0].Text);
+				// On the output tab the output box is unformatted, not the input.
+				form.OutputBox.Text = "<z>\r\n\t<y />\r\n</z>";
+				form.tabControl1.SelectedIndex = 1;
+				form.mnuToolsUnFormatXML_Click(null, EventArgs.Empty);
+				Assert.Equal("<z><y /></z>", form.OutputBox.Text);
 			});
 		}
 
@@ -258,9 +263,10 @@ namespace Tests
 					Assert.Contains("&lt;", form.OutputBox.Text);
 					Assert.Equal("Completed.", form.statusBar1.Panels[0].Text);
 				}
-				form.InputBox.Text = "<a x=\"1\">t</a>";
+				form.InputBox.Text = "<a x=\"1\">t &amp; u</a>";
 				form.mnuToolsHTMLizeXML_Click(null, EventArgs.Empty);
 				Assert.Contains("<span class=Operator>&lt;</span><span class=Special>a x=\"1\"", form.OutputBox.Text);
+				Assert.Contains("t &amp;amp; u", form.OutputBox.Text);
 				Assert.Equal("HTML", form.OutputBox.Document.Language.Key);
 				Assert.NotEqual(0, form.OutputBox.Document.Outlining.RootNode.Count);
 			});

@@ -45,4 +45,12 @@ public class DatabaseTests
 		Exception ex = Assert.ThrowsAny<Exception>(() => new SqlStoredProcGenerator(Conn("pseudopad_missing")).Render());
 		Assert.Contains("pseudopad_missing", ex.Message);
 	}
+
+	[Fact]
+	public void ScriptsANaturalCompositeKeyBesideAnIdentity()
+	{
+		string sql = new SqlStoredProcGenerator(Conn("pseudopad_keys")).Render()[0].Code;
+		Assert.Contains("insert into [OrderLine] (OrderId, LineNo, Note)", sql);
+		Assert.Contains("set\r\n\t\tNote = @Note\r\n\t\twhere OrderId = @OrderId and LineNo = @LineNo\r\n", sql);
+	}
 }

@@ -70,5 +70,37 @@ namespace Tests
 				Assert.Contains(part, code);
 			Assert.DoesNotContain("left out", code);
 		}
+
+		[Theory]
+		[InlineData(HtmlGeneratorType.Simple)]
+		[InlineData(HtmlGeneratorType.FitToPage)]
+		[InlineData(HtmlGeneratorType.SplitPanel)]
+		public void AmpersandsAreEscapedAndCompactSpansClose(HtmlGeneratorType type)
+		{
+			HtmlCodeGenerator hg = new HtmlCodeGenerator();
+			hg.HtmlGeneratorType = type;
+			hg.LanguageDescription = LanguageDescription.CSharp;
+			hg.CompactHTML = true;
+			hg.Code = new SourcePack("Sample", "// a &lt; b\r\nint x;\r\n");
+			hg.Code.LanguageDescription = LanguageDescription.CSharp;
+			string html = hg.Render()[0].Code;
+			Assert.Contains("// a &amp;lt; b", html);
+			Assert.Equal(Regex.Matches(html, "<span").Count, Regex.Matches(html, "</span>").Count);
+			Assert.DoesNotContain("&nbsp;", html.Substring(0, html.IndexOf("</head>")));
+			Assert.StartsWith("<html>", new HtmlCodeGenerator(new SourcePack("Sample", "int x;")).Render()[0].Code);
+		}
+
+		[Fact]
+		public void PseudoV1SpecVBAndJavaKeepTheirLanguagesRules()
+		{
+			string spec = PseudoCodeGenerator.CSharpGenerator.Code("c Person\r\n\t+ string Name\r\ni IPerson\r\n\t+ string Name\r\n", "Demo", CodeType.Spec);
+			Assert.Equal(1, Regex.Matches(spec, "interface IPerson").Count);
+			Assert.Contains("End Sub\r\n\tEnd Class", PseudoCodeGenerator.VBGenerator.Code("c Box\r\n\t+ (int x)\r\n", "Demo"));
+			string java = PseudoCodeGenerator.JavaGenerator.Code("^c Leaf\r\n\t+ int this[int i]\r\n\t+| int Size\r\n", "demo");
+			Assert.StartsWith("package demo;", java);
+			Assert.Contains("final class Leaf {", java);
+			Assert.Contains("public void setIndexed(int ndx, int val) {", java);
+			Assert.Contains("public final int getSize()", java);
+		}
 	}
 }

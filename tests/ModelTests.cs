@@ -77,5 +77,61 @@ namespace Tests
 			Assert.Contains("Book", all);
 			Assert.Equal(mode == RenderMode.ByPackage, code.Count == 1);
 		}
+
+		static Class Table(Namespace ns, string name, string prop, string type)
+		{
+			Class c = new Class(name, VisibilityModifiers.Public, ns);
+			c.Properties.Add(new Property(prop, type, true, true));
+			ns.Classes.Add(c);
+			return c;
+		}
+
+		[Fact]
+		public void SqlRendererLinksCollectionsAcrossNamespacesAndKeepsNamesAndPrecision()
+		{
+			Package pkg = new Package("P");
+			Namespace a = new Namespace("A"), b = new Namespace("Shop");
+			pkg.Namespaces.Add(a);
+			pkg.Namespaces.Add(b);
+			a.Collections.Add(new TypedCollection("Item", "Items", VisibilityModifiers.Public));
+			Table(a, "Item", "Sku", "string");
+			Table(b, "Order", "Lines", "Items").Properties.Add(new Property("Id", "int", true, true));
+			b.Collections.Add(new TypedCollection("Shop.Part", "Shop.Parts", VisibilityModifiers.Public));
+			Table(b, "Kit", "Parts", "Shop.Parts").Properties.Add(new Property("Ratio", "float", true, true));
+			Table(b, "Reading", "Value", "double");
+			string sql = new SqlCodeRenderer().Render(pkg)[0].Code;
+			Assert.Contains("create table OrderLines (", sql);
+			Assert.DoesNotContain("lines_id", sql);
+			Assert.Contains("foreign key (shop_part_id) references Shop_Part (shop_part_id)", sql);
+			Assert.Contains("\tRatio real null", sql);
+			Assert.Contains("\tValue float null", sql);
+		}
+
+		[Fact]
+		public void XsdOfTwoNamespacesIsOneSchemaWithItsTypesAndNames()
+		{
+			Package pkg = new XmlNsCodeBuilder("Demo", "<order id=\"7\"/>").Build();
+			Namespace ns = new Namespace("More");
+			pkg.Namespaces.Add(ns);
+			ns.Classes.Add(new Class("Time", VisibilityModifiers.Public, ns));
+			Class shelf = new Class("Shelf", VisibilityModifiers.Public, ns);
+			shelf.Properties.Add(new Property("At", "Time"));
+			foreach (string name in new string[] { "Old", "New" })
+			{
+				Property p = new Property(name, "string");
+				p.Attributes.Add("XmlArray(\"" + name + "\")");
+				shelf.Properties.Add(p);
+			}
+			Property id = new Property("Id", "int");
+			id.Attributes.Add("XmlAttribute");
+			shelf.Properties.Add(id);
+			ns.Classes.Add(shelf);
+			string xsd = new XsdCodeRenderer().Render(pkg)[0].Code;
+			new System.Xml.XmlDocument().LoadXml(xsd);
+			Assert.Contains("<xs:element name=\"order\" type=\"Order\" />", xsd);
+			Assert.Contains("<xs:element name=\"At\" type=\"Time\"", xsd);
+			Assert.Contains("<xs:element name=\"string\" type=\"xs:string\"", xsd);
+			Assert.Contains("<xs:attribute name=\"Id\" type=\"xs:integer\"", xsd);
+		}
 	}
 }

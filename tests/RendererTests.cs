@@ -275,6 +275,7 @@ namespace Tests
 		{
 			string code = new CSharpCodeFormater().FormatCode("class A\r\n{\r\nvoid M()\r\n{\r\ntry { }\r\ncatch { }\r\n}\r\n}");
 			Assert.Equal("class A {\r\n\tvoid M() {\r\n\t\ttry { } catch { }\r\n\t}\r\n}", code);
+			Assert.Contains("|| b;", new CSharpCodeFormater().FormatCode("return a\r\n    || b;"));
 		}
 
 		[Fact]
@@ -294,6 +295,127 @@ namespace Tests
 			Assert.Equal("OrderTests", gen.GetSourceName());
 			Assert.Contains("namespace Demo.Tests {", gen.GetSource());
 			Assert.Contains("[TestFixture] \r\n\tpublic class OrderTests {", gen.GetSource());
+		}
+
+		static Class Box(out Package pkg)
+		{
+			pkg = new Package("P");
+			Namespace ns = new Namespace("Shapes");
+			pkg.Namespaces.Add(ns);
+			Class box = new Class("Box", VisibilityModifiers.Public, ns);
+			ns.Classes.Add(box);
+			return box;
+		}
+
+		[Theory]
+		[InlineData("Java")]
+		[InlineData("JSharp")]
+		public void JavaEnumWithValuesEndsItsConstantsAndHidesItsConstructor(string kind)
+		{
+			Package pkg;
+			Namespace ns = Box(out pkg).Container as Namespace;
+			Enumerator en = new Enumerator("Color", VisibilityModifiers.Public, ns);
+			en.Values.Add(new EnumeratorValue("Red", 1));
+			en.Values.Add(new EnumeratorValue("Green", 2));
+			ns.Enumerators.Add(en);
+			string code = Join(Make(kind, RenderMode.ByPackage).Render(pkg));
+			Assert.Contains("Green(2);\r\n", code);
+			Assert.Contains("private Color(int value)", code);
+		}
+
+		[Theory]
+		[InlineData("VB")]
+		[InlineData("VB2")]
+		public void VBAttributesUnderscoreFieldsArraySettersAndOutParameters(string kind)
+		{
+			Package pkg;
+			Class box = Box(out pkg);
+			box.Attributes.Add("Serializable()");
+			box.Fields.Add(new Field("_size", "int"));
+			Parameters ps = new Parameters();
+			ps.Add(new Parameter("size", "int"));
+			box.Constructors.Add(new Constructor(ps));
+			Property vals = new Property("Vals", "int", true, true);
+			vals.Array = true;
+			box.Properties.Add(vals);
+			Parameters mp = new Parameters();
+			mp.Add(new Parameter("result", "int", DralaLin.Code.ParameterModifier.Out));
+			box.Methods.Add(new Method("TryGet", "bool", mp));
+			ICodeRenderer r = Make(kind, RenderMode.ByNamespace);
+			r.RenderMode = RenderMode.ByNamespace;
+			string code = Join(r.Render(pkg));
+			Assert.Contains("<Serializable()> _\r\n\tPublic Class Box", code);
+			Assert.Contains("Me.p__size = size\r\n", code);
+			Assert.Contains("Set(ByVal Value As Integer())", code);
+			Assert.Contains("TryGet(ByRef result As Integer) As Boolean", code);
+		}
+
+		[Fact]
+		public void DialogRendererTakesCollectionTypesAndStartsAfreshAfterAPackage()
+		{
+			DialogCodeRenderer r = new DialogCodeRenderer();
+			r.Render(Model());
+			Namespace ns = new Namespace("Shop");
+			ns.Collections.Add(new TypedCollection("Item", "Items", VisibilityModifiers.Public));
+			Class order = new Class("Order", VisibilityModifiers.Public, ns);
+			order.Properties.Add(new Property("Lines", "Items", true, true));
+			ns.Classes.Add(order);
+			SourcePacks packs = r.Render(ns);
+			Assert.Contains("foreach (Item s in obj.Lines)", Join(packs));
+			Assert.DoesNotContain("CustomerDialog", Join(packs));
+		}
+
+		[Fact]
+		public void DialogSavesTheListItemsOnce()
+		{
+			SourcePacks packs = new DialogCodeRenderer().Render(Model());
+			string[] sources = new string[packs.Count];
+			for (int i = 0; i < packs.Count; i++)
+				sources[i] = packs[i].Code;
+			Assembly asm;
+			Assert.Equal("", Compile(out asm, sources));
+			object order = Activator.CreateInstance(asm.GetType("Demo.Order"));
+			System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(asm.GetType("Demo.Items"));
+			items.Add(Activator.CreateInstance(asm.GetType("Demo.Item")));
+			asm.GetType("Demo.Order").GetProperty("Items").SetValue(order, items, null);
+			Type dialog = asm.GetType("Demo.OrderDialog");
+			dialog.GetMethod("UpdateObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(dialog, order), null);
+			Assert.Equal(1, items.Count);
+			// A new Customer, whose Tags are null, still saves.
+			dialog = asm.GetType("Demo.CustomerDialog");
+			dialog.GetMethod("UpdateObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(dialog), null);
+		}
+
+		[Fact]
+		public void CompilerToolAddsModulesWithDebugOn()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "modules " + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			StringCollection files = new StringCollection();
+			files.Add(Path.Combine(dir, "A.cs"));
+			File.WriteAllText(files[0], "public class A { }");
+			CompilerTool tool = new CompilerTool(files, Path.Combine(dir, "A.netmodule"));
+			tool.Target = CompilerTarget.Module;
+			Assert.Equal(0, tool.Compile().Errors.Count);
+			files[0] = Path.Combine(dir, "B.cs");
+			File.WriteAllText(files[0], "public class B : A { }");
+			tool = new CompilerTool(files, Path.Combine(dir, "B.dll"));
+			tool.Modules.Add(Path.Combine(dir, "A.netmodule"));
+			tool.Debug = true;
+			Assert.Equal(0, tool.Compile().Errors.Count);
+		}
+
+		[Fact]
+		public void XmlSerializeTransformerTakesSameNamedCollectionsInTwoNamespaces()
+		{
+			Package pkg = new Package("P");
+			foreach (string n in new string[] { "A", "B" })
+			{
+				Namespace ns = new Namespace(n);
+				pkg.Namespaces.Add(ns);
+				ns.Collections.Add(new TypedCollection("Item", "Items", VisibilityModifiers.Public));
+			}
+			Assert.Equal(2, new XmlSerializeTransformer().Transform(pkg).Namespaces.Count);
 		}
 	}
 }
