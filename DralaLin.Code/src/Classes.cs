@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Class this[int index] {
 			get { return ((Class)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Class value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Constructor this[int index] {
 			get { return ((Constructor)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Constructor value) {

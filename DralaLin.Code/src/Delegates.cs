@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Delegate this[int index] {
 			get { return ((Delegate)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Delegate value) {

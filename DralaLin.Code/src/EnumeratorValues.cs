@@ -11,7 +11,7 @@ namespace DralaLin.Code {
 
 		public EnumeratorValue this[int index] {
 			get { return ((EnumeratorValue)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(EnumeratorValue value) {

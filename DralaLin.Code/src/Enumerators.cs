@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Enumerator this[int index] {
 			get { return ((Enumerator)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Enumerator value) {

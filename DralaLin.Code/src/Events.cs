@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Event this[int index] {
 			get { return ((Event)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Event value) {

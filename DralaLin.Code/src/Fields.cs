@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Field this[int index] {
 			get { return ((Field)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Field value) {

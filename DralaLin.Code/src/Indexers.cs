@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Indexer this[int index] {
 			get { return ((Indexer)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Indexer value) {

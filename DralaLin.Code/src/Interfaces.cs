@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Interface this[int index] {
 			get { return ((Interface)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Interface value) {

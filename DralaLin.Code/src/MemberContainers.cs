@@ -5,7 +5,7 @@ namespace DralaLin.Code {
 
 		public MemberContainer this[int index] {
 			get { return ((MemberContainer)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(MemberContainer value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Method this[int index] {
 			get { return ((Method)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Method value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Namespace this[int index] {
 			get { return ((Namespace)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Namespace value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public OperatorConverter this[int index] {
 			get { return ((OperatorConverter)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(OperatorConverter value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public OperatorOverload this[int index] {
 			get { return ((OperatorOverload)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(OperatorOverload value) {

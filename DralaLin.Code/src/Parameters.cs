@@ -5,7 +5,7 @@ namespace DralaLin.Code {
 
 		public Parameter this[int index] {
 			get { return ((Parameter)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Parameter value) {

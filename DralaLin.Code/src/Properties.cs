@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Property this[int index] {
 			get { return ((Property)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Property value) {

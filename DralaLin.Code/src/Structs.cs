@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public Struct this[int index] {
 			get { return ((Struct)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(Struct value) {

@@ -13,7 +13,7 @@ namespace DralaLin.Code {
 
 		public TypedCollection this[int index] {
 			get { return ((TypedCollection)List[index]); }
-			set { List[index] = (object)value; }
+			set { List[index] = value; }
 		}
 
 		public int Add(TypedCollection value) {

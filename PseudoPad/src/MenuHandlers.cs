@@ -272,8 +272,8 @@ namespace PseudoPad
 			if (frm.pf == null) frm.pf = new ProgressForm();
 			// Centres the progress form over the main window in screen coordinates.
 			frm.pf.Location = new System.Drawing.Point(
-				(int)((frm.Width - frm.pf.Width)/2) + frm.Location.X,
-				(int)((frm.Height - frm.pf.Height)/2) + frm.Location.Y); 
+				(frm.Width - frm.pf.Width)/2 + frm.Location.X,
+				(frm.Height - frm.pf.Height)/2 + frm.Location.Y); 
 			frm.pf.Show();
 		}
 
@@ -1209,7 +1209,7 @@ namespace PseudoPad
 			// when it was first opened, even after the tabs change.
 			if (findreplace == null) 
 			{
-				findreplace = new FindReplaceForm((Form1)frm, frm.CurrentEditor, findReplaceOptions);
+				findreplace = new FindReplaceForm(frm, frm.CurrentEditor, findReplaceOptions);
 			}
 			findreplace.Show();
 		}

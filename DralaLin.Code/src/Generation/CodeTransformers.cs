@@ -70,7 +70,7 @@ namespace DralaLin.Code.Generation
 
 		public void CopyTo(ICodeTransformer[] array, int index)
 		{
-			((ICollection)(List)).CopyTo(((Array)(array)), index);
+			List.CopyTo(array, index);
 		}
 
 		public int IndexOf(ICodeTransformer value)

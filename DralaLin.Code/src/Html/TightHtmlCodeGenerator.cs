@@ -156,7 +156,7 @@ namespace DralaLin.Code.Html {
 
             // A null source, a null name or an empty name all give the output pack the name
             // "HTML". The source name is kept otherwise.
-            if(code == null || code.Name == null || ((string)code.Name).Equals(string.Empty)) {
+            if(code == null || code.Name == null || code.Name.Equals(string.Empty)) {
                 ret.Name = "HTML";
             } else {
                 ret.Name = code.Name;

@@ -35,7 +35,7 @@ namespace DralaLin.Code.Serialization{
 		public object Deserialize( TextReader reader) {
 			// The reader is closed even when the caller passed it in; if deserializing throws, it
 			// is left open.
-			object c	=	(object) s.Deserialize(reader);
+			object c	=	s.Deserialize(reader);
 			reader.Close();
 			return c	;
 		}

@@ -162,7 +162,7 @@ namespace DralaLin.Code.Sql
 				// Casting to IEnumerable calls the public enumerator inherited from
 				// CollectionBase, not the private GetEnumerator of Fields, so this does not
 				// recurse back into TableFieldEnumerator.
-				this.temp = (IEnumerable)(mappings);
+				this.temp = mappings;
 				this.baseEnumerator = temp.GetEnumerator();
 			}
 
@@ -180,7 +180,7 @@ namespace DralaLin.Code.Sql
 
 			public bool MoveNext()
 			{
-				return	(bool)baseEnumerator.MoveNext();
+				return	baseEnumerator.MoveNext();
 			}
 
 			bool IEnumerator.MoveNext()

@@ -131,7 +131,7 @@ namespace DralaLin.Code.Utilities
 			{
 				// Wraps the base enumerator, so Current casts each item to Find and throws if the
 				// list holds any other type.
-				this.temp = (System.Collections.IEnumerable)( mappings );
+				this.temp = mappings;
 				this.baseEnumerator = temp.GetEnumerator();
 			}
 
@@ -141,7 +141,7 @@ namespace DralaLin.Code.Utilities
 			}
 			object System.Collections.IEnumerator.Current
 			{
-				get { return (object)( baseEnumerator.Current ); }
+				get { return baseEnumerator.Current; }
 			}
 
 			public bool MoveNext()

@@ -90,9 +90,7 @@ namespace DralaLin.Code.Xml
 				name = pkg.Name + " Xml";
 			}
 
-			// The serializer result is cast to XmlNode; a different return type throws
-			// InvalidCastException here.
-			SourcePack sp = new SourcePack(name, ((XmlNode)ser.Serialize(pkg)).OuterXml);
+			SourcePack sp = new SourcePack(name, ser.Serialize(pkg).OuterXml);
 			sp.LanguageDescription = DralaLin.Code.Generation.LanguageDescription.XML;
 			results.Add(sp);
 
@@ -111,7 +109,7 @@ namespace DralaLin.Code.Xml
 			NamespaceSerializer ser = new NamespaceSerializer();
 
 			SourcePack sp = new SourcePack(ns.Name + " Xml"
-				,((XmlNode)ser.Serialize(ns)).OuterXml);
+				,ser.Serialize(ns).OuterXml);
 			sp.LanguageDescription = DralaLin.Code.Generation.LanguageDescription.XML;
 
 			this.Fire(1, 1, "Packaging...");
@@ -138,37 +136,37 @@ namespace DralaLin.Code.Xml
 			if(itp is Class)
 			{
 				ClassSerializer ser = new ClassSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as Class)).OuterXml;
+				xml = ser.Serialize(itp as Class).OuterXml;
 				name = ((Class)itp).Name + " Xml";
 			}
 			else if(itp is Interface)
 			{
 				InterfaceSerializer ser = new InterfaceSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as Interface)).OuterXml;
+				xml = ser.Serialize(itp as Interface).OuterXml;
 				name = ((Interface)itp).Name + " Xml";
 			}
 			else if(itp is Enumerator)
 			{
 				EnumeratorSerializer ser = new EnumeratorSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as Enumerator)).OuterXml;
+				xml = ser.Serialize(itp as Enumerator).OuterXml;
 				name = ((Enumerator)itp).Name + " Xml";
 			}
 			else if(itp is Delegate)
 			{
 				DelegateSerializer ser = new DelegateSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as Delegate)).OuterXml;
+				xml = ser.Serialize(itp as Delegate).OuterXml;
 				name = ((Delegate)itp).Name + " Xml";
 			}
 			else if(itp is Struct)
 			{
 				StructSerializer ser = new StructSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as Struct)).OuterXml;
+				xml = ser.Serialize(itp as Struct).OuterXml;
 				name = ((Struct)itp).Name + " Xml";
 			}
 			else if(itp is TypedCollection)
 			{
 				TypedCollectionSerializer ser = new TypedCollectionSerializer();
-				xml = ((XmlNode)ser.Serialize(itp as TypedCollection)).OuterXml;
+				xml = ser.Serialize(itp as TypedCollection).OuterXml;
 				name = ((TypedCollection)itp).Name + " Xml";
 			}
 

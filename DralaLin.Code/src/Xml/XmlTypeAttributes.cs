@@ -88,7 +88,7 @@ namespace DralaLin.Code.Xml
 		/// <param name="array">An array to copy Attribute objects into.</param>
 		/// <param name="index">An integer representing the 0 based index to begin copying into the array.</param>
 		public void CopyTo(XmlTypeAttribute[] array, int index){
-			((ICollection)List).CopyTo(array, index);
+			List.CopyTo(array, index);
 		}
 
 		/// <summary>

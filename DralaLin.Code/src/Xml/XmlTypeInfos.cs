@@ -102,7 +102,7 @@ namespace DralaLin.Code.Xml
 		/// <param name="index">The 0 based position in the array to begin adding items at.</param>
 		public void CopyTo(XmlTypeInfo[] array, int index)
 		{
-			((ICollection)List).CopyTo(array, index);
+			List.CopyTo(array, index);
 		}
 		
 		/// <summary>

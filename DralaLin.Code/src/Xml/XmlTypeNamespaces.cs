@@ -149,7 +149,7 @@ namespace DralaLin.Code.Xml
 		///<param name="array">The XmlTypeNamespace Collection to Copy the contents of this Collection into.</param>
 		///<param name="index">An integer value denoté a particular Item location (0 based).</param>
 		public void CopyTo(XmlTypeNamespace[] array, int index) {
-			((ICollection)List).CopyTo(array, index);
+			List.CopyTo(array, index);
 		}
 		/// <summary>
 		/// Called to determine the position of a specific XmlTypeNamespace Element in the set based on the pass object.
