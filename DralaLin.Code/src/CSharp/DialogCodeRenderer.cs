@@ -341,16 +341,14 @@ namespace DralaLin.Code.CSharp
 		{
 			if(p.Type.Equals("StringCollection") || p.Type.Equals("System.Collections.Specialized.StringCollection")) 
 			{
-				TypedCollection tc1 = new TypedCollection("String", "System.Collections.Specialized.StringCollection");
-				return tc1;
+				return new TypedCollection("String", "System.Collections.Specialized.StringCollection");
 			}
 
 			// Arrays get a TypedCollection built on the spot from the element type and the
 			// property name.
 			if(p.Array) 
 			{
-				TypedCollection tc = new TypedCollection(p.Type, p.Name);
-				return tc;
+				return new TypedCollection(p.Type, p.Name);
 			}
 
 			foreach(TypedCollection tc in p.Container.Container.Collections)

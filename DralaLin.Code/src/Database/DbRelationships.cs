@@ -117,14 +117,13 @@ namespace DralaLin.Code.Database
 		{
 			// The restriction array is catalog, schema, table name, table type; only user tables
 			// of type TABLE are listed.
-			object[] objArray1 = new object[] { null, null, null, "TABLE" };
-			object[] oricols = (object[])objArray1;
+			object[] restrictions = new object[] { null, null, null, "TABLE" };
 			OleDbDataAdapter adp = new OleDbDataAdapter("", cn);
 			if (cn.State != ConnectionState.Open)
 			{
 				cn.Open();
 			}
-			DataTable dt = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, oricols);
+			DataTable dt = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, restrictions);
 			foreach (DataRow dr in dt.Rows)
 			{
 				// The SQL Server diagram table is left out of the schema.
@@ -156,14 +155,13 @@ namespace DralaLin.Code.Database
 		{
 			// No restrictions are given, so every foreign key row in the database is returned; a
 			// key spanning several columns comes back as one row per column.
-			object[] objArray1 = new object[] { null, null, null, null };
-			object[] oricols = (object[])objArray1;
+			object[] restrictions = new object[] { null, null, null, null };
 			OleDbDataAdapter adp = new OleDbDataAdapter("", cn);
 			if (cn.State != ConnectionState.Open)
 			{
 				cn.Open();
 			}
-			DataTable dt = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, oricols);
+			DataTable dt = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, restrictions);
 			foreach (DataRow dr in dt.Rows)
 			{
 				if (Convert.ToInt32(dr["ORDINAL"]) != 1)

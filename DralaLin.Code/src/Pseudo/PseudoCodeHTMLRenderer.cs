@@ -49,9 +49,7 @@ namespace DralaLin.Code.Pseudo
             specials = config.SpecialWords;
 
             DralaLin.Text.Parse.CustomTokenizer tokenizer = new DralaLin.Text.Parse.CustomTokenizer(s, false);
-            s = BuildHtml(tokenizer.Tokens);
-			
-            return s;
+            return BuildHtml(tokenizer.Tokens);
 		}
 
 		private string BuildHtml( DralaLin.Text.Parse.Tokens tokens )

@@ -13,8 +13,7 @@ namespace DralaLin.Code.Pseudo
 		public object Clone()
 		{
 			// Name and type must be non-null here, or Clone throws on them.
-			PseudoParameter c = new PseudoParameter(name.Clone() as string, type.Clone() as string);
-			return c;
+			return new PseudoParameter(name.Clone() as string, type.Clone() as string);
 		}
 
 		public PseudoParameter(string name)

@@ -531,9 +531,7 @@ namespace DralaLin.Code.Utilities
 
 			// Compile problems come back in the results' Errors collection and are not thrown, so
 			// callers must check it.
-			CompilerResults results = icc.CompileAssemblyFromFileBatch(parameters, inputFileAry);
-
-			return results;
+			return icc.CompileAssemblyFromFileBatch(parameters, inputFileAry);
 		}
 	}
 }
