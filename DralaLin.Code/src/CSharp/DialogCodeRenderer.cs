@@ -28,13 +28,13 @@ namespace DralaLin.Code.CSharp
 
 		public DialogCodeRenderer()
 		{
-			string path2 = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
-            path2 = Path.GetDirectoryName(path2);
-            path2 += @"\Templates\TypedCollection.cs.xslt";
+			string path = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
+            path = Path.GetDirectoryName(path);
+            path += @"\Templates\TypedCollection.cs.xslt";
 
 			// The "collection" template is used when csc renders the namespace, so the
 			// typed-collection sources come from this XSLT file.
-			csc.Templates.Add("collection",path2);
+			csc.Templates.Add("collection",path);
 		}
 
 		private bool packaged = false;

@@ -1048,13 +1048,13 @@ namespace DralaLin.Code.CSharp
 					sb.Append("this(");
 				// The base or this call lists only the parameter names, so they must match names
 				// in scope in the generated constructor.
-				bool comma = true;
+				bool first = true;
 				foreach(Parameter p in ctor.Base.Parameters)
 				{
-					if(!comma)
+					if(!first)
 						sb.Append(", ");
 					else
-						comma = false;
+						first = false;
 					sb.Append(p.Name);
 				}
 				sb.Append(")");

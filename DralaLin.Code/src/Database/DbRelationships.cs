@@ -131,7 +131,7 @@ namespace DralaLin.Code.Database
 				{
 					continue;
 				}
-				bool yes = false;
+				bool loaded = false;
 				string tablename = dr[2].ToString();
 				// Compared case-insensitively, so a table differing only in case from one already
 				// loaded is not loaded again.
@@ -139,11 +139,11 @@ namespace DralaLin.Code.Database
 				{
 					if (dt1.TableName.ToLower().Equals(tablename.ToLower()))
 					{
-						yes = true;
+						loaded = true;
 						break;
 					}
 				}
-				if (yes == false)
+				if (loaded == false)
 				{
 					CreateAndFillSchema(ds, adp, tablename);
 				}

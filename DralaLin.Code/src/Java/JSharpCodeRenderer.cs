@@ -71,13 +71,13 @@ namespace DralaLin.Code.Java
 			SourcePack pack = new SourcePack(pkg.Name == null? "Package": pkg.Name);
 			// The flag puts a blank-line separator between namespace outputs but not before the
 			// first.
-			bool ok = true;
+			bool first = true;
 			foreach(SourcePack spack in packs)
 			{
-				if(!ok)
+				if(!first)
 					pack.Code += "\r\n\r\n";
 				pack.Code += spack.Code;
-				ok = false;
+				first = false;
 			}
 
 			pack.LanguageDescription = LanguageDescription.Java;

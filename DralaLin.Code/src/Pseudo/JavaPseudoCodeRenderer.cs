@@ -173,7 +173,7 @@ namespace DralaLin.Code.Pseudo
 					{
 						// This flag records whether any backing field was written, so the blank
 						// line after the fields appears only when needed.
-						bool first2 = false;
+						bool anyField = false;
 						foreach ( PseudoProperty pp in pt.Properties )
 						{
 							bool abstractp = false;
@@ -197,11 +197,11 @@ namespace DralaLin.Code.Pseudo
 								s.Append(pp.PrivateName);
 								s.Append(";\r\n");
 						
-								first2 = true;
+								anyField = true;
 							}
 						}	
 					
-						if ( first2 )
+						if ( anyField )
 							s.Append("\r\n");
 					
 						// Structs become classes with an all-fields constructor; an empty private
