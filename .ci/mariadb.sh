@@ -60,4 +60,4 @@ CREATE TABLE OrderLine (
 	PRIMARY KEY (OrderId, LineNo)
 );
 SQL
-echo "mariadb: database $DB ready for $DBUSER@127.0.0.1"
+echo "mariadb: databases $DB and pseudopad_keys ready for $DBUSER@127.0.0.1"
