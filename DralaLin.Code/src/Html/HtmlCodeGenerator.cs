@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -149,6 +150,16 @@ namespace DralaLin.Code.Html {
 					break;
 			}
 			return packs;
+		}
+
+		/// <summary>
+		/// Compact mode: the operator, keyword and special spans of the language with this file
+		/// extension are unwrapped to their text; comment and number spans keep both their tags.
+		/// </summary>
+		internal static string UnwrapSpans(string code, string extension) {
+			foreach (string kind in new string[] {"Operator", "KeyWord", "Special"})
+				code = Regex.Replace(code, "<span class=\"" + Regex.Escape(extension) + kind + "\">([^<]*)</span>", "$1");
+			return code;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Text;
-using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -270,9 +269,7 @@ namespace DralaLin.Code.Html {
 			target.Code = sb.ToString();
 			if (compact) {
 				FireEvent(max, max, "Compacting HTML...");
-				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Operator\">([^<]*)</span>", "$1");
-				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "KeyWord\">([^<]*)</span>", "$1");
-				target.Code = Regex.Replace(target.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Special\">([^<]*)</span>", "$1");
+				target.Code = HtmlCodeGenerator.UnwrapSpans(target.Code, lang.FileExtension);
 				// Comment and number spans keep both their opening and closing tags.
 				// Tabs become two plain spaces, which pre keeps.
 				target.Code = target.Code.Replace("\t", "  ");

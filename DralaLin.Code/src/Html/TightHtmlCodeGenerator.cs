@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Text.RegularExpressions;
 using DralaLin.Code.Generation;
 using DralaLin.Text.Parse;
 using DralaLin.Text.Forms;
@@ -370,9 +369,7 @@ namespace DralaLin.Code.Html {
                 // Compacting unwraps the operator, keyword and special spans; comment and number
                 // spans keep both their tags. After that, four non-breaking spaces become two, so
                 // the indentation is halved.
-                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Operator\">([^<]*)</span>", "$1");
-                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "KeyWord\">([^<]*)</span>", "$1");
-                ret.Code = Regex.Replace(ret.Code, "<span class=\"" + Regex.Escape(lang.FileExtension) + "Special\">([^<]*)</span>", "$1");
+                ret.Code = HtmlCodeGenerator.UnwrapSpans(ret.Code, lang.FileExtension);
                 ret.Code = ret.Code.Replace("&nbsp;&nbsp;&nbsp;&nbsp;", "&nbsp;&nbsp;");
                 ret.Code = ret.Code.Replace("\t", "&nbsp;&nbsp;");
             }
