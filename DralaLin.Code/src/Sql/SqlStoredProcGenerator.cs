@@ -173,11 +173,9 @@ namespace DralaLin.Code.Sql
 			
 			bool first = true;
 			bool ident = false;
-			bool infkey;
 
 			foreach (System.Data.DataColumn dc in tbl.Columns) 
 			{
-				infkey = false;
 				foreach(DataColumn fdc in tbl.PrimaryKey) 
 				{
 					// ident becomes true only when an auto-increment column is looked at while
@@ -187,8 +185,6 @@ namespace DralaLin.Code.Sql
 					{
 						ident = true;
 					}
-					if (dc.ColumnName.Equals(fdc.ColumnName))
-						infkey = true;
 					
 				}
 				
@@ -219,13 +215,6 @@ namespace DralaLin.Code.Sql
 			first = true;
 			foreach (DataColumn dc in tbl.Columns)
 			{
-				infkey = false;
-				foreach(DataColumn fdc in tbl.PrimaryKey) 
-				{
-					if (dc.ColumnName.Equals(fdc.ColumnName))
-						infkey = true;
-				}
-
 				if (!dc.AutoIncrement)
 				{
 					if (!first)
@@ -243,13 +232,6 @@ namespace DralaLin.Code.Sql
 			first = true;
 			foreach (DataColumn dc in tbl.Columns)
 			{
-				infkey = false;
-				foreach(DataColumn fdc in tbl.PrimaryKey) 
-				{
-					if (dc.ColumnName.Equals(fdc.ColumnName))
-						infkey = true;
-				}
-
 				if (!dc.AutoIncrement)
 				{
 					if (!first)
