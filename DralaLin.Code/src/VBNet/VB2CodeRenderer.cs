@@ -776,9 +776,8 @@ namespace DralaLin.Code.VBNet
 			else if(prp.Set && !prp.Get) source.Append("WriteOnly ");
 			// With ArrayToGenericList on, an array property is typed List(Of T); the Set
 			// parameter below uses the same type as the property.
-			if(uparray && prp.Array)
-				source.AppendFormat("Property {0}() As List(Of {1})\r\n", prp.Name, RenderTypeName(prp.Type));
-			else source.AppendFormat("Property {0}() As {1}{2}\r\n", prp.Name, RenderTypeName(prp.Type), (prp.Array)?"()":string.Empty);
+			string ptype = (uparray && prp.Array) ? "List(Of " + RenderTypeName(prp.Type) + ")" : RenderTypeName(prp.Type) + ((prp.Array)?"()":string.Empty);
+			source.AppendFormat("Property {0}() As {1}\r\n", prp.Name, ptype);
 			// "xx" is written when the property has no named backing field. Otherwise the accessor
 			// uses the "p_"-prefixed name that RenderField declares.
 			string field = "xx";
@@ -789,7 +788,7 @@ namespace DralaLin.Code.VBNet
 				source.Append(LineStart(nesting + 1) + "End Get\r\n");
 			}
 			if(prp.Set) {
-				source.Append(LineStart(nesting + 1) + "Set(ByVal Value As " + ((uparray && prp.Array)?"List(Of " + RenderTypeName(prp.Type) + ")":RenderTypeName(prp.Type) + (prp.Array?"()":string.Empty)) + ")\r\n");
+				source.Append(LineStart(nesting + 1) + "Set(ByVal Value As " + ptype + ")\r\n");
 				source.Append(LineStart(nesting + 2) + field + " = Value\r\n");
 				source.Append(LineStart(nesting + 1) + "End Set\r\n");
 			}
