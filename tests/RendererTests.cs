@@ -211,11 +211,15 @@ namespace Tests
 		public void ReflectionCodeBuilderReadsASmallAssembly()
 		{
 			Assembly asm;
-			Assert.Equal("", Compile(out asm, "namespace Small { public class Calc { public int Add(int a, int b) { return a + b; } } }"));
+			Assert.Equal("", Compile(out asm, "namespace Small { public class Calc { public int Add(int a, int b) { return a + b; }"
+				+ " public virtual int Twice(int a) { return a + a; } public override string ToString() { return \"\"; } public void Swap(ref int a, out int b) { b = a; } } }"));
 			Package pkg = new ReflectionCodeBuilder(asm.Location).Build();
 			string code = Join(CSharp(RenderMode.ByPackage).Render(pkg));
 			Assert.Contains("class Calc", code);
 			Assert.Matches("\n\\s*public [\\w.]+ Add\\(", code);
+			Assert.Matches("public virtual [\\w.]+ Twice\\(", code);
+			Assert.Matches("public override [\\w.]+ ToString\\(", code);
+			Assert.Matches("Swap\\(ref [\\w.&]+ a, out [\\w.&]+ b\\)", code);
 		}
 
 		[Fact]

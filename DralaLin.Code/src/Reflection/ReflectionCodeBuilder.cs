@@ -276,18 +276,20 @@ namespace DralaLin.Code.Reflection
 				{
 					m.InheritanceModifiers |= InheritanceModifiers.Abstract;
 				}
+				// A virtual method that takes a new slot is declared here; one that reuses its base's
+				// slot overrides it.
 				if((mi.Attributes & MethodAttributes.NewSlot) == 0)
 				{
 					if(mi.IsVirtual)
 					{
-						m.InheritanceModifiers |= InheritanceModifiers.Virtual;
+						m.InheritanceModifiers |= InheritanceModifiers.Override;
 					}
 				}
 				else
 				{
 					if(mi.IsVirtual)
 					{
-						m.InheritanceModifiers |= InheritanceModifiers.Override;
+						m.InheritanceModifiers |= InheritanceModifiers.Virtual;
 					}
 					else
 					{
@@ -307,7 +309,7 @@ namespace DralaLin.Code.Reflection
 					{
 						p.ParameterModifier = ParameterModifier.Out;
 					}
-					if(pi.IsRetval)
+					else if(pi.ParameterType.IsByRef)
 					{
 						p.ParameterModifier = ParameterModifier.Ref;
 					}
