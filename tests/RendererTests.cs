@@ -355,6 +355,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void VBCollectionTemplateThatWritesNothingLeavesTheNamespaceWhole()
+		{
+			Package pkg;
+			Namespace ns = Box(out pkg).Container as Namespace;
+			ns.Collections.Add(new TypedCollection("Box", "Boxes", VisibilityModifiers.Public));
+			string xsl = Path.Combine(Path.GetTempPath(), "renderers-nothing.xslt");
+			File.WriteAllText(xsl, "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'><xsl:output method='text'/><xsl:template match='/'/></xsl:stylesheet>");
+			VBCodeRenderer vb = new VBCodeRenderer();
+			vb.Templates.Add("collection", xsl);
+			vb.RenderMode = RenderMode.ByNamespace;
+			Assert.EndsWith("End Class\r\nEnd Namespace\r\n", vb.Render(pkg)[0].Code);
+		}
+
+		[Fact]
 		public void DialogRendererTakesCollectionTypesAndStartsAfreshAfterAPackage()
 		{
 			DialogCodeRenderer r = new DialogCodeRenderer();

@@ -523,16 +523,15 @@ namespace DralaLin.Code.VBNet
 			if(!standalone) {
 				// Non-standalone output must be a bare fragment: everything up to and including
 				// the first line that contains "namespace" and ends with "{" plus a newline is cut
-				// off, then the last two characters are dropped. The pattern expects C#-style
-				// braces and "\n" line ends, so the template output shapes what survives.
+				// off, then the closing line end is dropped. The pattern expects C#-style braces
+				// and "\n" line ends, so the template output shapes what survives.
 				Regex rx = new Regex(@"(?:.|\n)*namespace.*{\n",RegexOptions.IgnoreCase|RegexOptions.Multiline|RegexOptions.Compiled|RegexOptions.IgnorePatternWhitespace);
 				if(rx.IsMatch(result)) {
 					Match match = rx.Match(result);
 					result = result.Substring(match.Length);
 				}
-				// Runs even when the regex does not match, so a result shorter than two characters
-				// throws here. An empty template result makes Substring get a length of -2.
-				result = result.Substring(0,result.Length-2);
+				// Runs even when the regex does not match; an empty result is left as it is.
+				if(result.EndsWith("\r\n")) result = result.Substring(0,result.Length-2);
 			}
 			return result;
 		}

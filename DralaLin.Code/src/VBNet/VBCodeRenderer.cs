@@ -828,11 +828,10 @@ namespace DralaLin.Code.VBNet
 					Match	m = re.Match(code);
 					code = code.Substring(m.Length);
 				}
-				// Drops the last two characters of the collection code, which assumes it ends with
-				// a two-character terminator such as "\r\n". Code shorter than two characters,
-				// including the empty string returned when no pack is produced, makes Substring
-				// throw.
-				code = code.Substring(0,code.Length-2);
+				// Drops the line end that closes the collection code; code without one, such as
+				// an empty result, is left as it is.
+				if (code.EndsWith("\r\n"))
+					code = code.Substring(0,code.Length-2);
 			}
 			return code;
 		}
