@@ -31,6 +31,7 @@ public class DatabaseTests
 		Assert.DoesNotContain("spAuditLogUpd", sql);
 		Assert.Contains("@Name varchar (50), \r\n@Email varchar (100), \r\n@Birthday datetime\r\nas\r\n\tinsert into [Customer] (Name, Email, Birthday)", sql);
 		Assert.Contains("where CustomerId = @CustomerId", sql);
+		Assert.Contains("@Amount numeric(38, 10), \r\n", sql);
 
 		gen.RenderMode = RenderMode.ByMemberContainer;
 		SourcePacks each = gen.Render();

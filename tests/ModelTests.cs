@@ -98,13 +98,16 @@ namespace Tests
 			Table(b, "Order", "Lines", "Items").Properties.Add(new Property("Id", "int", true, true));
 			b.Collections.Add(new TypedCollection("Shop.Part", "Shop.Parts", VisibilityModifiers.Public));
 			Table(b, "Kit", "Parts", "Shop.Parts").Properties.Add(new Property("Ratio", "float", true, true));
-			Table(b, "Reading", "Value", "double");
+			Table(b, "Reading", "Value", "double").Properties.Add(new Property("Price", "decimal", true, true));
+			Table(b, "Basket", "Contents", "Items");
 			string sql = new SqlCodeRenderer().Render(pkg)[0].Code;
 			Assert.Contains("create table OrderLines (", sql);
 			Assert.DoesNotContain("lines_id", sql);
 			Assert.Contains("foreign key (shop_part_id) references Shop_Part (shop_part_id)", sql);
 			Assert.Contains("\tRatio real null", sql);
 			Assert.Contains("\tValue float null", sql);
+			Assert.Contains("\tPrice decimal(38, 10) null", sql);
+			Assert.Contains("create table Basket (\r\n\tbasket_id int Identity not null\r\n)", sql);
 		}
 
 		[Fact]

@@ -379,11 +379,10 @@ namespace DralaLin.Code.Sql
 
 			StringBuilder buffer = new StringBuilder();
 			buffer.AppendFormat("create table {0} (\r\n", SafeName(mc.Name));
-			// Each table gets an identity surrogate key named type_id. The first flag below places
-			// the comma and newline that follow it.
-			buffer.AppendFormat("{1}{0} int Identity not null,", SafeName(mc.Name.ToLower()+"_id"), LineStart(1));
+			// Each table gets an identity surrogate key named type_id. Each column below starts
+			// with the comma and newline that follow the one before it.
+			buffer.AppendFormat("{1}{0} int Identity not null", SafeName(mc.Name.ToLower()+"_id"), LineStart(1));
 
-			bool first = true;
 			foreach (Property p in mc.Properties)
 			{
 				// Collection and array properties become link tables instead of columns. Each
@@ -400,13 +399,7 @@ namespace DralaLin.Code.Sql
 				}
 				else
 				{
-					if (!first)
-						buffer.Append(",\r\n");
-					else
-					{
-						buffer.Append("\r\n");
-						first=false;
-					}
+					buffer.Append(",\r\n");
 					string propname=p.Name;
 					string proptype=p.Type;
 					if (IsPrimative(p.Type))
@@ -569,7 +562,7 @@ namespace DralaLin.Code.Sql
 				case "float":
 				case "system.single": return "real";
 				case "decimal":
-				case "system.decimal": return "decimal";
+				case "system.decimal": return "decimal(38, 10)";
 				case "datetime":
 				case "system.datetime": return "datetime";
 				case "string":

@@ -49,8 +49,9 @@ namespace DralaLin.Code.Sql
 			else if (datatype == typeof(double))
 				return "float";
 
+			// A scale keeps the fractional digits that numeric alone, numeric(18, 0), would drop.
 			else if (datatype == typeof(decimal))
-				return "numeric";
+				return "numeric(38, 10)";
 
 			else if (datatype == typeof(float))
 				return "real";
