@@ -111,6 +111,13 @@ namespace Tests
 				find.textFind.Text = "nothing";
 				find.buttonFindNext.PerformClick();
 				Assert.Contains("not found", find.labelStatus.Text);
+
+				// On the output tab the same window searches the output box.
+				form.OutputBox.Text = "one foo";
+				form.tabControl1.SelectedIndex = 1;
+				find.textFind.Text = "foo";
+				form.mnuEditFindNext_Click(null, EventArgs.Empty);
+				Assert.Equal(4, form.OutputBox.SelectedView.Selection.StartOffset);
 				find.Close();
 			});
 		}

@@ -7,11 +7,11 @@ namespace PseudoPad
 	using ActiproSoftware.SyntaxEditor;
 
 	/// <summary>
-	/// The modeless Find and Replace window of one editor. The search settings live in the
-	/// FindReplaceOptions passed in, so Find Next (F3) repeats the last search. A search runs from
-	/// the selection onward (or backward when searching up) and wraps round the ends once; a search
-	/// that finds nothing says so in the window and in the status bar. Closing the window only
-	/// hides it, so it can be shown again.
+	/// The modeless Find and Replace window; it searches the editor on the visible tab. The search
+	/// settings live in the FindReplaceOptions passed in, so Find Next (F3) repeats the last search.
+	/// A search runs from the selection onward (or backward when searching up) and wraps round the
+	/// ends once; a search that finds nothing says so in the window and in the status bar. Closing
+	/// the window only hides it, so it can be shown again.
 	/// </summary>
 	public class FindReplaceForm : System.Windows.Forms.Form
 	{
@@ -29,7 +29,6 @@ namespace PseudoPad
 		internal System.Windows.Forms.Label labelStatus;
 
 		private Form1 owner;
-		private SyntaxEditor editor;
 		private FindReplaceOptions options;
 
 		public FindReplaceForm(Form1 owner, SyntaxEditor editor, FindReplaceOptions options)
@@ -37,7 +36,6 @@ namespace PseudoPad
 			InitializeComponent();
 
 			this.owner = owner;
-			this.editor = editor;
 			this.options = options;
 			this.Owner = owner;
 
@@ -211,11 +209,11 @@ namespace PseudoPad
 		private void buttonReplace_Click(object sender, System.EventArgs e)
 		{
 			ReadOptions();
-			Selection selection = editor.SelectedView.Selection;
+			Selection selection = owner.CurrentEditor.SelectedView.Selection;
 			int start = selection.StartOffset;
-			if (selection.Length > 0 && selection.Length == options.FindText.Length && IsMatch(editor.Text, start))
+			if (selection.Length > 0 && selection.Length == options.FindText.Length && IsMatch(owner.CurrentEditor.Text, start))
 			{
-				editor.SelectedView.InsertText(options.ReplaceText);
+				owner.CurrentEditor.SelectedView.InsertText(options.ReplaceText);
 				// Searching up goes on from before the replacement, not from within it.
 				if (options.SearchUp) selection.SelectRange(start, 0);
 			}
@@ -234,7 +232,7 @@ namespace PseudoPad
 				Say("Type the text to find.");
 				return;
 			}
-			string text = editor.Text;
+			string text = owner.CurrentEditor.Text;
 			ArrayList found = new ArrayList();
 			for (int at = Find(text, 0, false); at >= 0; at = Find(text, at + options.FindText.Length, false))
 				found.Add(at);
@@ -245,8 +243,8 @@ namespace PseudoPad
 			}
 			for (int i = found.Count - 1; i >= 0; i--)
 			{
-				editor.SelectedView.Selection.SelectRange((int)found[i], options.FindText.Length);
-				editor.SelectedView.InsertText(options.ReplaceText);
+				owner.CurrentEditor.SelectedView.Selection.SelectRange((int)found[i], options.FindText.Length);
+				owner.CurrentEditor.SelectedView.InsertText(options.ReplaceText);
 			}
 			Say(found.Count + " replaced.");
 		}
@@ -279,8 +277,8 @@ namespace PseudoPad
 				Say("Type the text to find.");
 				return false;
 			}
-			string text = editor.Text;
-			Selection selection = editor.SelectedView.Selection;
+			string text = owner.CurrentEditor.Text;
+			Selection selection = owner.CurrentEditor.SelectedView.Selection;
 			int at = options.SearchUp
 				? Find(text, selection.StartOffset - 1, true)
 				: Find(text, selection.StartOffset + selection.Length, false);

@@ -1205,8 +1205,7 @@ namespace PseudoPad
 		/// </summary>
 		internal void mnuEditFind_Click(object sender, System.EventArgs e)
 		{
-			// One find window is created and reused; it stays bound to the editor that was current
-			// when it was first opened, even after the tabs change.
+			// One find window is created and reused; it searches the editor on the visible tab.
 			if (findreplace == null) 
 			{
 				findreplace = new FindReplaceForm(frm, frm.CurrentEditor, findReplaceOptions);
